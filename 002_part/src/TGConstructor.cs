@@ -1,0 +1,10 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+
+/// <summary>
+/// This component has no members.
+/// </summary>
+public class TGConstructor : MonoBehaviour {
+
+}

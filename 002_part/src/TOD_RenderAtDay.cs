@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Displays objects during the day. Requires a Renderer component.
+/// </summary>
+[RequireComponent(typeof(Renderer))]
+public class TOD_RenderAtDay : MonoBehaviour
+{
+    private Renderer rendererComponent;
+
+    // Use this for initialization
+    protected void Start()
+    {
+        rendererComponent = GetComponent<Renderer>();
+        rendererComponent.enabled = TOD_Sky.Instance.IsDay;
+    }
+
+    // Update is called once per frame
+    protected void Update()
+    {
+        // Switches on or off at once with no fade. It is checked every frame, so it follows
+        // changes in the time of day.
+        rendererComponent.enabled = TOD_Sky.Instance.IsDay;
+    }
+}

@@ -1,0 +1,69 @@
+using UnityEngine.UI;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Requires a Button on the same GameObject. The click handler is only wired once social
+/// information arrives and recording is available.
+/// </summary>
+public class TGRecGamePlayButton : MonoBehaviour
+{    
+    public enum ButtonStyle
+    {
+        /// <summary>
+        /// hide button instantly
+        /// </summary>
+        HIDE_BUTTON,        
+        /// <summary>
+        /// disable button 
+        /// </summary>
+        DISABLE_BUTTON          
+    }
+    public TGRecGamePlay.TGRecGamePlayPosition cameraPosition;    
+    public ButtonStyle ifRecodingNotSupported = ButtonStyle.HIDE_BUTTON; 
+    private void Start () {
+    
+    }
+    void OnEnable(){
+        if (TGTools.Social != null) {
+            // Starts in the unavailable state until the social update arrives; this also disables
+            // the component, so OnDisable runs right after.
+            UpdateButtonState(false);
+            TGTools.Social.onUpdatedSocialInformation += onUpdatedSocialInformation;
+        }
+    }
+    
+    void onUpdatedSocialInformation (Texture2D userAvatar, string userName)
+    {
+        UpdateButtonState(TGTools.RecordGameplay.RecordingAvailable());    
+    }
+    
+    void UpdateButtonState(bool recordingAvailable) {
+        Button btn = GetComponent<Button>();
+        if(recordingAvailable) {
+            // Adds another listener on every update, so repeated updates can start recording more
+            // than once per click.
+            btn.onClick.AddListener( () => {StartRecording();});            
+        }else {
+            if(ifRecodingNotSupported == ButtonStyle.DISABLE_BUTTON){
+                btn.interactable = false;
+            }else {
+                gameObject.SetActive(false);
+            }
+            // Disabling the component triggers OnDisable, which unsubscribes and clears the click
+            // listeners.
+            this.enabled = false;
+        }
+    }
+    void OnDisable(){
+        if (TGTools.Social != null) {
+            TGTools.Social.onUpdatedSocialInformation -= onUpdatedSocialInformation;
+        }
+        Button btn = GetComponent<Button>();
+        btn.onClick.RemoveAllListeners();       
+    }
+    
+    private void StartRecording(){
+        TGTools.RecordGameplay.ShowRecGamePlay(cameraPosition);
+    }
+}
