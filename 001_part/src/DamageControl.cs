@@ -3,6 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public partial class DamageControl : UnityEngine.MonoBehaviour
 {
+public Transform RightWing;
+public Transform LeftWing;
+public bool RwDestroyed;
 public DamageControl () {}
 public virtual void Update ()
 {

@@ -1,6 +1,8 @@
 [System.Serializable]
 public partial class IKsolver : UnityEngine.MonoBehaviour
 {
+public UnityEngine.Transform pivot;
+public UnityEngine.Transform target;
 public IKsolver () {}
 public virtual void Start () {}
 public virtual void Update ()

@@ -153,7 +153,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
                 int unlocked = PlayerPrefs.GetInt("MISSION_UNLOCKED_" + mission.BUNDLE + "_" + mission.FLIGHT_NUMBER);
 
                 // Flight "01" of a purchased bundle is always unlocked.
-                if (mission.MISSION_TYPE == FlightMission.MissionTypes.Regular && mission.FLIGHT_NUMBER == "01" && TGTools.Billing.IsPurchased(mission.BUNDLE))
+                if (mission.MISSION_TYPE == FlightMission.MissionTypes.Default && mission.FLIGHT_NUMBER == "01" && TGTools.Billing.IsPurchased(mission.BUNDLE))
                     unlocked = 1;
 
                 // The next key uses the unpadded number, so "01" looks up "_2". int.Parse throws
@@ -167,7 +167,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
                     nextUnlocked = 1;
                 }
 
-                if (mission.MISSION_TYPE == FlightMission.MissionTypes.Regular) {
+                if (mission.MISSION_TYPE == FlightMission.MissionTypes.Default) {
                     button.unlocked = unlocked == 1 ? true : false;
 
                     // Without a restore, the selection ends on the last unlocked mission whose

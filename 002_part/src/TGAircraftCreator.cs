@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
-using TGAircraftBuilder;
+using static TGAircraftBuilder;
 
 /// <summary>
 /// Builds the runtime pieces of an aircraft from its prefab children: sounds, autopilot, shadow and

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TGAircraftBuilder;
+using static TGAircraftBuilder;
 
 /// <summary>
 /// Catalogue and inventory data per aircraft. Weights and speeds are display strings, not numbers.

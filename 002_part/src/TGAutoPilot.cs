@@ -1,5 +1,5 @@
 using UnityEngine;
-using TGAircraftBuilder;
+using static TGAircraftBuilder;
 
 /// <summary>
 /// Holds speed, heading and altitude by writing the transform and velocity directly each frame, as

@@ -1,0 +1,5 @@
+public enum TGBuildType
+{
+    Premium,
+    Free
+}

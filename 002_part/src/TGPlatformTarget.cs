@@ -1,0 +1,7 @@
+public enum TGPlatformTarget
+{
+    WebGL,
+    Android,
+    iOS,
+    Standalone
+}

@@ -1,0 +1,7 @@
+// Stand-in for TGTools' ads service: there are no ads.
+public class TGAds
+{
+    public void HideBanner()
+    {
+    }
+}

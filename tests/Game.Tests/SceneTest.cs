@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scene is global: the tests run one at a time, each on a fresh stand-in and data folder.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string Data;
+
+    protected SceneTest()
+    {
+        StandInHost.Reset();
+        Data = Directory.CreateTempSubdirectory("game-test-").FullName;
+        StandInHost.DataRoot = Data;
+    }
+
+    public void Dispose()
+    {
+        StandInHost.Reset();
+        Directory.Delete(Data, true);
+    }
+}
