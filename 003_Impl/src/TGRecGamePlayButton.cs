@@ -26,8 +26,7 @@ public class TGRecGamePlayButton : MonoBehaviour
     }
     void OnEnable(){
         if (TGTools.Social != null) {
-            // Starts in the unavailable state until the social update arrives; this also disables
-            // the component, so OnDisable runs right after.
+            // Starts in the unavailable state until the social update arrives.
             UpdateButtonState(false);
             TGTools.Social.onUpdatedSocialInformation += onUpdatedSocialInformation;
         }
@@ -41,8 +40,7 @@ public class TGRecGamePlayButton : MonoBehaviour
     void UpdateButtonState(bool recordingAvailable) {
         Button btn = GetComponent<Button>();
         if(recordingAvailable) {
-            // Adds another listener on every update, so repeated updates can start recording more
-            // than once per click.
+            btn.onClick.RemoveAllListeners();
             btn.onClick.AddListener( () => {StartRecording();});            
         }else {
             if(ifRecodingNotSupported == ButtonStyle.DISABLE_BUTTON){
@@ -50,9 +48,6 @@ public class TGRecGamePlayButton : MonoBehaviour
             }else {
                 gameObject.SetActive(false);
             }
-            // Disabling the component triggers OnDisable, which unsubscribes and clears the click
-            // listeners.
-            this.enabled = false;
         }
     }
     void OnDisable(){

@@ -1,0 +1,89 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Style = TGRecGamePlayButton.ButtonStyle;
+using Pos = TGRecGamePlay.TGRecGamePlayPosition;
+
+public class RecGamePlayButtonTests : SceneTest, IDisposable
+{
+    Button button;
+
+    public RecGamePlayButtonTests() { Clear(); }
+
+    void IDisposable.Dispose() { Clear(); Dispose(); }
+
+    // The TGTools stand-ins are static: no listener or switch outlives a test.
+    static void Clear()
+    {
+        TGTools.Social.onUpdatedSocialInformation = null;
+        TGTools.RecordGameplay.available = false;
+        TGTools.RecordGameplay.shown.Clear();
+    }
+
+    void Load(Style style)
+    {
+        StandInHost.RegisterScene("Menu", () =>
+        {
+            GameObject go = new GameObject("RecButton", typeof(Button));
+            TGRecGamePlayButton rec = go.AddComponent<TGRecGamePlayButton>();
+            rec.cameraPosition = Pos.BottomRight;
+            rec.ifRecodingNotSupported = style;
+            button = go.GetComponent<Button>();
+        });
+        StandInHost.LoadScene("Menu");
+        StandInHost.RunFrames(2);
+    }
+
+    static void SocialUpdate(bool recording)
+    {
+        TGTools.RecordGameplay.available = recording;
+        TGTools.Social.onUpdatedSocialInformation?.Invoke(null, "pilot");
+        StandInHost.RunFrames(1);
+    }
+
+    [Fact]
+    public void ClickShowsTheRecorderAtItsPositionOnceRecordingIsAvailable()
+    {
+        Load(Style.HIDE_BUTTON);
+        SocialUpdate(true);
+        button.onClick.Invoke();
+        Assert.Equal(new[] { Pos.BottomRight }, TGTools.RecordGameplay.shown);
+        Assert.Empty(StandInHost.Exceptions);
+    }
+
+    [Theory]
+    [InlineData(Style.HIDE_BUTTON)]
+    [InlineData(Style.DISABLE_BUTTON)]
+    public void WithoutRecordingTheButtonStaysUnavailableAndItsClickDoesNothing(Style style)
+    {
+        Load(style);
+        SocialUpdate(false);
+        button.onClick.Invoke();
+        Assert.Empty(TGTools.RecordGameplay.shown);
+        Assert.Equal(style == Style.DISABLE_BUTTON, button.gameObject.activeSelf);
+        Assert.False(button.interactable && button.gameObject.activeSelf);
+        Assert.Empty(StandInHost.Exceptions);
+    }
+
+    [Fact]
+    public void RepeatedSocialUpdatesStillShowTheRecorderOncePerClick()
+    {
+        Load(Style.HIDE_BUTTON);
+        SocialUpdate(true);
+        SocialUpdate(true);
+        button.onClick.Invoke();
+        Assert.Single(TGTools.RecordGameplay.shown);
+    }
+
+    [Fact]
+    public void OnDisableItStopsListeningAndClearsItsClicks()
+    {
+        Load(Style.DISABLE_BUTTON);
+        SocialUpdate(true);
+        button.gameObject.SetActive(false);
+        SocialUpdate(true);
+        button.onClick.Invoke();
+        Assert.Empty(TGTools.RecordGameplay.shown);
+    }
+}
