@@ -141,7 +141,8 @@ namespace UnityEngine
         string FileOf(string asset)
         {
             string n = Path.GetFileNameWithoutExtension(asset);
-            return Directory.GetFiles(folder).FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), n, StringComparison.OrdinalIgnoreCase));
+            // A folder gone since loading (another test's data root) holds nothing.
+            return !Directory.Exists(folder) ? null : Directory.GetFiles(folder).FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), n, StringComparison.OrdinalIgnoreCase));
         }
 
         public bool Contains(string asset) { return FileOf(asset) != null; }
