@@ -9,11 +9,7 @@ public class AirplaneBoughtCallBack : MonoBehaviour
     public TextMeshProUGUI txt;
     public GameObject MessageScreen;
 
-    /// <summary>
-    /// The first entry is one string containing a comma, so neither name in it can equal a bundle
-    /// on its own.
-    /// </summary>
-    string[] AirplaneFamily = { "cezna172, leerjet",
+    string[] AirplaneFamily = { "cezna172", "leerjet",
                             "arbus320",
                             "arbus380",
                             "baron",
@@ -34,8 +30,7 @@ public class AirplaneBoughtCallBack : MonoBehaviour
     }
 
     /// <summary>
-    /// The purchased id in obj is not compared with anything. Every INAPPS entry whose bundle is in
-    /// the list rewrites the text, so the last match is the one displayed.
+    /// The purchased bundle obj, when it is one of the families above, shows its INAPPS title.
     /// </summary>
     private void Billing_onPurchasedInApp(string obj)
     {
@@ -43,7 +38,7 @@ public class AirplaneBoughtCallBack : MonoBehaviour
         {
             for (int j = 0; j < AirplaneFamily.Length; j++)
             {
-                if (TGInApps.INAPPS[i].bundle == AirplaneFamily[j])
+                if (TGInApps.INAPPS[i].bundle == AirplaneFamily[j] && AirplaneFamily[j] == obj)
                 {
                     txt.text = TGInApps.INAPPS[i].title + " Family\nis now unlocked";
                     MessageScreen.SetActive(true);
