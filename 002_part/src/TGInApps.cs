@@ -1,9 +1,10 @@
 using D = TGInAppsCustomData.MaxDistanceEnum;
 
 /// <summary>
-/// The in-app catalogue: the aircraft families, the custom route bundles and the unlock of all
-/// missions. The custom helicopter bundle is short-distance, which FlightMissionButton takes as
-/// the helicopter's own routes.
+/// The in-app catalogue: the aircraft families the code and the missions name (titles for
+/// AirplaneBoughtCallBack's message), the custom route bundles and the unlock of all missions.
+/// The custom helicopter bundle is short-distance, which FlightMissionButton takes as the
+/// helicopter's own routes.
 /// </summary>
 public static class TGInApps
 {
@@ -24,9 +25,9 @@ public static class TGInApps
         Item("modernfighters", "Modern Fighters", D.medium_distance),
         Item("uavdrones", "UAV Drones", D.short_distance),
         Item("spaceshuttle", "Space Shuttle", D.very_long_distance),
-        Item("customplayermission", "Custom Routes", D.medium_distance),
-        Item("customplayermissionhelicopter", "Custom Helicopter Routes", D.short_distance),
-        new TGInApp { bundle = "unlockmissions", title = "Unlock All Missions" }
+        Item("customplayermission", null, D.medium_distance),
+        Item("customplayermissionhelicopter", null, D.short_distance),
+        new TGInApp { bundle = "unlockmissions" }
     };
 
     static TGInApp Item(string bundle, string title, D distance)
