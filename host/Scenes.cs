@@ -201,7 +201,7 @@ public static class Scenes
         b.cityImage = Ui("CityImage", row.transform).AddComponent<Image>();
         b.expandedInfoObject = Ui("Expanded", row.transform, false);
         b.selected = Ui("Selected", row.transform, false);
-        b.lockedImage = Ui("Locked", row.transform);
+        b.lockedImage = Ui("Locked", row.transform, false);
         b.playImage = Ui("Play", row.transform, false);
         b.playerAvatar = Ui("Avatar", row.transform, false).AddComponent<RawImage>();
         return row;
