@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,7 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; // the game formats numbers with the device's culture
         StandInHost.Reset();
         Data = Directory.CreateTempSubdirectory("game-test-").FullName;
         StandInHost.DataRoot = Data;
