@@ -285,7 +285,7 @@ public static class Scenes
         a.AddComponent<TGWheelsManager>();
         a.AddComponent<TGAutoPilot>();
         a.AddComponent<TGPlaneSoundControl>();
-        a.AddComponent<TGDestroyAircraft>();
+        Node("Destroy", a.transform).AddComponent<TGDestroyAircraft>(); // a child: a crash switches it off, not the aircraft
         AirplaneController controller = a.AddComponent<AirplaneController>();
         controller.aircraftAnimation = a.AddComponent<Animation>();
         controller.animationNames = new[] { "Flaps", "Gear", "Reverse", "Wing" };

@@ -340,10 +340,11 @@ namespace UnityEngine
         public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
         public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
-        // Sends a message (a collision, a trigger) to every script on the object, as the physics engine would.
+        // Sends a message (a collision, a trigger) to every script on the object, as the physics engine would: to disabled
+        // scripts too, as Unity sends collision events to them.
         public static void Send(GameObject go, string message, object arg)
         {
-            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) Loop.Call(mb, message, arg);
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) if (mb.gameObject.activeInHierarchy) Loop.Call(mb, message, arg);
         }
     }
 }
