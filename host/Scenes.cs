@@ -177,6 +177,20 @@ public static class Scenes
             type.gameObject.AddComponent<Button>();
             type.aircraftInfo = Resources.Load<GameObject>("Aircraft/" + f.prefab).GetComponent<TGAircraftInfo>();
         }
+        NewRoute(canvas, back);
+    }
+
+    /// <summary>The menu's new-route and preview opener (FlightMissionNewRoute): it loads the GPS into the canvas, with a loading sign and a pilot's message box.</summary>
+    public static FlightMissionNewRoute NewRoute(Transform canvas, ButtonBackScript back)
+    {
+        FlightMissionNewRoute newRoute = Ui("NewRoute", canvas).AddComponent<FlightMissionNewRoute>();
+        newRoute.parent = (RectTransform)canvas;
+        newRoute.backButton = back;
+        newRoute.loadingMessage = Ui("Loading", canvas, false);
+        newRoute.message = Ui("PilotMessage", canvas).AddComponent<PilotMessageBox>();
+        newRoute.message.panel = Ui("Panel", newRoute.message.transform, false);
+        newRoute.message.messageText = Text("Text", newRoute.message.panel.transform);
+        return newRoute;
     }
 
     // ---- prefabs
@@ -237,6 +251,7 @@ public static class Scenes
     }
 
     /// <summary>The GPS (CanvasGPS): GPSMissionsManager with the city's airport fixes under fixesParent, the routes list and a message box.</summary>
+    // Also the message box's text and buttons, the custom-route panel, the save-route button (SaveCustomRoute) and the delete buttons.
     public static GameObject Gps()
     {
         GameObject canvas = Prefab("CanvasGPS", typeof(RectTransform));
@@ -253,6 +268,15 @@ public static class Scenes
         gps.routesContent = Ui("Routes", canvas.transform).GetComponent<RectTransform>();
         gps.messageBox = Ui("MessageBox", canvas.transform).AddComponent<MessageBox>();
         gps.messageBox.panel = Ui("Panel", gps.messageBox.transform, false);
+        gps.messageBox.messageText = Text("Text", gps.messageBox.panel.transform);
+        MessageBox m = gps.messageBox;
+        (m.okButton, m.newButton, m.overwriteButton, m.yesButton, m.noButton) = (Btn("Ok", m.panel.transform), Btn("New", m.panel.transform), Btn("Overwrite", m.panel.transform), Btn("Yes", m.panel.transform), Btn("No", m.panel.transform));
+        gps.customRoutePanel = Ui("CustomRoute", canvas.transform, false);
+        gps.deleteRouteButton = Btn("DeleteRoute", canvas.transform).gameObject;
+        gps.saveRouteButton = Ui("SaveRoute", canvas.transform).AddComponent<SaveCustomRoute>();
+        gps.saveRouteButton.buttonText = Text("Text", gps.saveRouteButton.transform);
+        gps.saveRouteButton.gameObject.AddComponent<Button>().onClick.AddListener(gps.saveRouteButton.SaveCustomRouteClick);
+        Btn("DeleteMission", canvas.transform).onClick.AddListener(gps.saveRouteButton.AskDeleteMission);
         return canvas;
     }
 
@@ -342,6 +366,11 @@ public static class Scenes
         GameObject go = Node(name, parent, typeof(RectTransform));
         go.SetActive(active);
         return go;
+    }
+
+    static Button Btn(string name, Transform parent)
+    {
+        return Ui(name, parent).AddComponent<Button>();
     }
 
     static TextMeshProUGUI Text(string name, Transform parent)

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A fix on the GPS map (airport, heliport or waypoint). Its object name is the ICAO code or fix id.
+/// A fix on the GPS map (airport, heliport or waypoint). Its object name is the ICAO code or fix id;
+/// an airport lists its runway ends.
 /// </summary>
 public class FixInfo : MonoBehaviour
 {
@@ -9,4 +11,5 @@ public class FixInfo : MonoBehaviour
     public float latitude;
     public float longitude;
     public FixTypes type;
+    public List<GPSRunwayInfo> runways = new List<GPSRunwayInfo>();
 }

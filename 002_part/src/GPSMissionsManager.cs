@@ -19,7 +19,7 @@ public class GPSMissionsManager : MonoBehaviour
     public MessageBox messageBox;
     public Vector2 airportIconSize = new Vector2(24f, 24f);
 
-    // Runways of each airport by ICAO.
+    // Runways of each airport by ICAO, from the airport fixes.
     public Dictionary<string, GPSAirportInfo> airportInfos = new Dictionary<string, GPSAirportInfo>();
 
     [HideInInspector]
@@ -61,6 +61,8 @@ public class GPSMissionsManager : MonoBehaviour
                 FixInfo clicked = fix;
                 if (button != null)
                     button.onClick.AddListener(() => { if (editMode) AddRoutePart(clicked); });
+                if (fix.runways.Count > 0)
+                    airportInfos[fix.name.Trim()] = new GPSAirportInfo { runways = fix.runways };
             }
             Button delete = deleteRouteButton != null ? deleteRouteButton.GetComponent<Button>() : null;
             if (delete != null)
@@ -68,6 +70,10 @@ public class GPSMissionsManager : MonoBehaviour
         }
 
         newAirportSizeDelta = airportIconSize;
+        // Routes between cities measure against the city boxes, which the flight scene fills;
+        // the menu's GPS may come first.
+        if (TGGameManager.cityPositions == null)
+            TGGameManager.InitializeCityPositions();
         SetEditMode(false);
         ClearRoute();
     }
@@ -148,7 +154,8 @@ public class GPSMissionsManager : MonoBehaviour
             info = part.AddComponent<RoutePartInfo>();
         info.fixInfo = fix;
         info.fixGameObject = fix.gameObject;
-        info.city = fix.transform.parent.name;
+        // The city's key ("saintmartin"), as TGGameManager.cityPositions names it.
+        info.city = Key(fix.transform.parent.name);
 
         TextMeshProUGUI label = part.GetComponentInChildren<TextMeshProUGUI>();
         if (label != null)

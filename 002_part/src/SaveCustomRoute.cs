@@ -142,6 +142,7 @@ public class SaveCustomRoute : MonoBehaviour
         FlightMission mission = AddCustomMissionAsNewMission();
         mission.FLIGHT_NUMBER = manager.missions[(manager.missions.IndexOf(missionsManager.selectedMission))].FLIGHT_NUMBER;
         manager.missions[(manager.missions.IndexOf(missionsManager.selectedMission))] = mission;
+        PlayerPrefs.SetString("SELECTED_MISSION_FLIGHT_NUMBER", mission.FLIGHT_NUMBER); // the number kept: the one stored above names no mission
 
         WriteCustomMissionsToFile();
         messageBox.ShowRouteSavedMessage("ROUTE " + mission.FLIGHT_NUMBER);
@@ -299,14 +300,16 @@ public class SaveCustomRoute : MonoBehaviour
         // Custom missions always get a fixed flight hour.
         mission.FLIGHT_HOUR = "10:00";
         mission.routestring = routeString;
+        // Its points, as FlightMissionManager reads them back, for the preview and the flight.
+        mission.points = new FlightMission("FROM_ICAO=" + mission.FROM_ICAO + "\nTO_ICAO=" + mission.TO_ICAO + "\nMISSION_ROUTE=" + routeString, FlightMission.MissionTypes.Custom).points;
         mission.MISSION_TYPE = FlightMission.MissionTypes.Custom;
 
         return mission;
     }
 
     /// <summary>
-    /// Picks the runway whose heading, runway number times 10 degrees, is the smallest clockwise
-    /// turn from the bearing toward the next point; helicopters always get Helipad.
+    /// Picks the runway whose heading, runway number times 10 degrees, is the smallest turn
+    /// from the bearing toward the next point; helicopters always get Helipad.
     /// </summary>
     public string GetThresholdToTakeOff(float airportLatitude, float airportLongitude, float nextPointLatitude, float nextPointLongitude, string icao)
     {
@@ -340,11 +343,11 @@ public class SaveCustomRoute : MonoBehaviour
 
         for (int i = 0; i < airportInfo.runways.Count; i++)
         {
-            // DeltaAngle gives -180..180; adding 360 to negatives makes it a clockwise turn of
-            // 0..360.
+            // DeltaAngle gives -180..180; its size is the turn either way from the bearing,
+            // 0..180.
             float delta = Mathf.DeltaAngle(bearing, airportInfo.runways[i].Number * 10f);
             if (delta < 0)
-                delta += 360;
+                delta = -delta;
 
             if (delta <= sudDelta)
             {

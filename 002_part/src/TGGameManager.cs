@@ -710,7 +710,7 @@ public class TGGameManager : MonoBehaviour {
 	/// <summary>
 	/// Same degree boxes as in GetWorldPosition, kept in a static table for other users.
 	/// </summary>
-	private void InitializeCityPositions() {
+	public static void InitializeCityPositions() {
 		Dictionary<string, CityPosition> tmpCityPositions = new Dictionary<string, CityPosition> ();
 
 		tmpCityPositions.Add ("newyork", new CityPosition(){
