@@ -53,6 +53,7 @@ public static class Scenes
         StandInHost.PlaceResource("CanvasGPS", Gps());
         StandInHost.PlaceResource("MissionCheck", Prefab("MissionCheck", typeof(SphereCollider)));
         StandInHost.PlaceResource("Carrier", Prefab("Carrier")); // Saint Martin's monument (TGGameManager.LoadMonument)
+        StandInHost.PlaceResource("SpriteLights2017", Prefab("SpriteLights2017", typeof(RunwayLights))); // an airport's runway lights
 
         StandInHost.RegisterScene("Boot", () => Node("TutorialLoader", null, typeof(TutorialLoader)));
         StandInHost.RegisterScene("TutorialScene", Tutorial);
@@ -71,6 +72,16 @@ public static class Scenes
         WorldInfo world = new WorldInfo { terrains = new TerrainInfo[0], airports = thresholds.Distinct().Select(Threshold).ToArray() };
         using (FileStream file = File.Create(Path.Combine(folder, "worldinfo.bytes")))
             new BinaryFormatter().Serialize(file, world);
+    }
+
+    /// <summary>The world bundle with a world of its own and the sectors given (SectorInfo files "x_y").</summary>
+    public static void WriteWorld(WorldInfo world, params (int x, int y, SectorInfo sector)[] sectors)
+    {
+        string folder = Path.Combine(Application.streamingAssetsPath, "world_files", City.ToLower());
+        Directory.CreateDirectory(folder);
+        foreach (var (name, data) in sectors.Select(s => (s.x + "_" + s.y, (object)s.sector)).Append(("worldinfo", world)))
+            using (FileStream file = File.Create(Path.Combine(folder, name + ".bytes")))
+                new BinaryFormatter().Serialize(file, data);
     }
 
     static ThresholdInfos Threshold(string name)

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The landing aid at the destination: placed on the landing threshold, with the runway approach
-/// guide or, for helicopters, the helipad marker.
+/// The landing aid at the destination. The helper itself stays put (the game hangs it under the
+/// world, with the mission's waypoint markers inside it at their world positions); the runway
+/// approach guide or, for helicopters, the helipad marker is placed on the landing threshold.
 /// </summary>
 public class TGLandingHelper : MonoBehaviour
 {
@@ -17,11 +18,15 @@ public class TGLandingHelper : MonoBehaviour
     public void InitHelper(bool isHelicopter)
     {
         this.isHelicopter = isHelicopter;
-        transform.position = thresholdLandingPosition;
-        transform.rotation = thresholdLandingRotation;
         if (runwayGuide != null)
             runwayGuide.SetActive(!isHelicopter);
         if (helipadGuide != null)
             helipadGuide.SetActive(isHelicopter);
+        GameObject guide = isHelicopter ? helipadGuide : runwayGuide;
+        if (guide != null)
+        {
+            guide.transform.position = thresholdLandingPosition;
+            guide.transform.rotation = thresholdLandingRotation;
+        }
     }
 }

@@ -299,6 +299,7 @@ namespace UnityEngine
             Loop.Reset();
             Resources.placed.Clear();
             AssetBundle.loaded.Clear();
+            AssetBundle.placed.Clear();
             Input.Clear();
             Exceptions.Clear();
             Logs.Clear();
@@ -332,6 +333,13 @@ namespace UnityEngine
             Loop.roots.Remove(go);
             go.assetRoot = true;
             return go;
+        }
+
+        // Places an asset that a bundle (a folder) holds but that is no file, such as a prefab, under its name.
+        public static void PlaceInBundle(string bundle, Object asset)
+        {
+            if (asset is GameObject go) Prefab(go);
+            AssetBundle.placed[System.IO.Path.Combine(System.IO.Path.GetFullPath(bundle), asset.name)] = asset;
         }
 
         public static void SetGrounded(WheelCollider wheel, bool grounded) { wheel.grounded = grounded; }

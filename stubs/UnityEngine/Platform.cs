@@ -122,6 +122,7 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         internal static readonly HashSet<string> loaded = new HashSet<string>();
+        internal static readonly Dictionary<string, Object> placed = new Dictionary<string, Object>();
         readonly string folder;
 
         AssetBundle(string folder) { this.folder = folder; name = Path.GetFileName(folder); }
@@ -149,6 +150,7 @@ namespace UnityEngine
 
         public T LoadAsset<T>(string asset) where T : Object
         {
+            if (asset != null && placed.TryGetValue(Path.Combine(folder, asset), out Object held) && held is T t) return t;
             string file = FileOf(asset);
             if (file == null) return null;
             string n = Path.GetFileNameWithoutExtension(file);
