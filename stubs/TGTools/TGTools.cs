@@ -9,7 +9,7 @@ public static class TGTools
 
     public static bool isMobilePlatform()
     {
-        return false;
+        return UnityEngine.Application.isMobilePlatform;
     }
 
     public static void LoadScene(string sceneName)

@@ -26,6 +26,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
+        public static bool isMobilePlatform { get; internal set; }
     }
 
     // Kept in memory, written to a file under persistentDataPath on Save, read back at first use.
