@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A flight-school mission. Its objectives are its Targets, or else its waypoints (children named
-/// "WayPoint..." with a trigger) other than WayPointLast, the landing that ends it. Waypoints are
-/// shown one at a time, in child order, as objectives are completed.
+/// A flight-school mission (the root of its prefab). Its objectives are its Targets, or else its
+/// WayPoint triggers in order; the last waypoint (WayPointLast) ends the mission once the
+/// TotalObjectives others are done. Every trigger or target done counts one objective.
 /// </summary>
 public class FSMissionController : MonoBehaviour
 {
@@ -21,117 +21,54 @@ public class FSMissionController : MonoBehaviour
     public int CountOfObjectives;
     [HideInInspector]
     public bool AllowHelpMessage;
-    [HideInInspector]
-    public bool missionCompleted;
-
-    private bool hasLastWayPoint;
 
     private void Awake()
     {
         TGAircraftFacade.fsM = this;
-        if (WayPoint.Count == 0)
-        {
-            for (int i = 0; i < transform.childCount; i++)
-            {
-                Transform child = transform.GetChild(i);
-                if (child.name.StartsWith("WayPoint") && child.GetComponent<FSTriggerController>() != null)
-                    WayPoint.Add(child);
-            }
-        }
-        for (int i = 0; i < WayPoint.Count; i++)
-        {
-            if (WayPoint[i].name == "WayPointLast")
-                hasLastWayPoint = true;
-            // Only missions with a landing box give the slow down hint.
-            if (WayPoint[i].GetComponent<BoxCollider>() != null)
-                AllowHelpMessage = true;
-        }
-        if (TotalObjectives == 0)
-            TotalObjectives = Targets.Count > 0 ? Targets.Count : WayPoint.Count - (hasLastWayPoint ? 1 : 0);
     }
 
     /// <summary>
-    /// Runs once the aircraft stands at its departure: moves it to the mission's start point, gives
-    /// it flying speed and throttle when the mission starts in the air, and shows the first
-    /// waypoint.
+    /// Runs once the aircraft stands at its departure: moves it to the mission's start point and,
+    /// for a mission that starts in the air, gives it flying speed (from its release) and throttle.
     /// </summary>
     public void DelayedStart()
     {
-        TGAircraftFacade.fsM = this;
-        CountOfObjectives = 0;
-        missionCompleted = false;
-
-        if (TGAircraft.aircraft != null)
+        Transform plane = TGAircraft.aircraftTransform;
+        if (startPoint != null)
         {
-            Transform plane = TGAircraft.aircraftTransform;
-            if (startPoint != null)
-            {
-                plane.position = startPoint.position;
-                plane.rotation = startPoint.rotation;
-            }
-            if (AccelerateAirplaneOnAir)
-            {
-                TGAircraft.aircraft.startVelocity = plane.forward * startSpeed;
-                TGAircraftFacade.changeThrottle(startThrottle);
-            }
+            plane.position = startPoint.position;
+            plane.rotation = startPoint.rotation;
         }
-        ShowCurrentWayPoint();
-    }
-
-    private void ShowCurrentWayPoint()
-    {
-        if (Targets.Count > 0)
-            return;
-        for (int i = 0; i < WayPoint.Count; i++)
+        if (AccelerateAirplaneOnAir)
         {
-            if (WayPoint[i] != null)
-                WayPoint[i].gameObject.SetActive(i == CountOfObjectives);
+            TGAircraft.aircraft.startVelocity = plane.forward * startSpeed;
+            TGAircraftFacade.changeThrottle(startThrottle);
         }
     }
 
     /// <summary>
-    /// missionEnd: the final waypoint was reached and the mission is done. Otherwise one more
-    /// objective is done: the next waypoint shows, and a mission without a final waypoint
-    /// completes with its last objective.
+    /// missionEnd: the last waypoint was reached (the caller reports the mission complete).
+    /// Otherwise one more objective is done.
     /// </summary>
     public void OnCompleteTrigger(bool missionEnd)
     {
-        if (missionCompleted)
-            return;
-        if (missionEnd)
-        {
-            missionCompleted = true;
-            return;
-        }
-
-        CountOfObjectives++;
-        ShowCurrentWayPoint();
-        if (CountOfObjectives >= TotalObjectives && !hasLastWayPoint)
-        {
-            missionCompleted = true;
-            if (TGAircraftFacade.hudControls != null)
-                TGAircraftFacade.setMissionComplete();
-        }
+        if (!missionEnd)
+            CountOfObjectives++;
     }
 
     /// <summary>
-    /// Moves the aircraft to teleportDistance before the current waypoint, facing it, at the
-    /// same speed.
+    /// Moves the aircraft to teleportDistance before the current waypoint, facing it, at the same
+    /// speed.
     /// </summary>
     public void TeleportToNextWayPoint()
     {
-        if (TGAircraft.aircraft == null || CountOfObjectives >= WayPoint.Count)
+        if (CountOfObjectives >= WayPoint.Count)
             return;
         Transform plane = TGAircraft.aircraftTransform;
         Vector3 next = WayPoint[CountOfObjectives].position;
-        Vector3 dir = next - plane.position;
-        if (dir.sqrMagnitude < 0.01f)
-            dir = plane.forward;
-        plane.position = next - dir.normalized * teleportDistance;
+        plane.position = next - (next - plane.position).normalized * teleportDistance;
         plane.LookAt(next);
-
         Rigidbody body = TGAircraftFacade.aircraftRigidBody;
-        if (body != null)
-            body.velocity = plane.forward * body.velocity.magnitude;
+        body.velocity = plane.forward * body.velocity.magnitude;
     }
 }

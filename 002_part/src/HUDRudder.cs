@@ -1,17 +1,16 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// The rudder slider of the HUD; its value goes to the aircraft's rudder.
+/// The rudder control of the HUD: its slider's onValueChanged calls onValueChange, and the value
+/// goes to the aircraft's rudder.
 /// </summary>
 public class HUDRudder : MonoBehaviour
 {
-    public Slider slider;
     public float rudderValue;
 
-    public void onValueChange()
+    public void onValueChange(float value)
     {
-        rudderValue = slider.value;
+        rudderValue = value;
         if (TGAircraft.aircraft != null && TGAircraft.aircraft.airplaneController != null)
             TGAircraftFacade.setRudderInput(rudderValue);
     }

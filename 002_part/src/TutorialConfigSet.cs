@@ -157,8 +157,7 @@ public class TutorialConfigSet : MonoBehaviour
     private IEnumerator EndTutorial()
     {
         yield return new WaitForSeconds(3);
-        // Assumes the last element of TutorialObjs is the step shown at sequence 5.
-        TutorialObjs[TutorialObjs.Length - 1].SetActive(false);
+        TutorialObjs[TutorialSequence].SetActive(false);
         TutorialDone = true;
     }
 
@@ -239,6 +238,7 @@ public class TutorialConfigSet : MonoBehaviour
 
     void OnDestroy()
     {
+        TGGameManager.isTutorial = false;
         PlayerPrefs.DeleteKey("SELECTED_MISSION_AIRCRAFT_PREFAB");
         PlayerPrefs.DeleteKey("SELECTED_MISSION_CITY");
         PlayerPrefs.DeleteKey("SELECTED_MISSION_FROM_ICAO");
