@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The camera the game renders with; it is carried by whichever camera view is selected.
+/// The camera the game renders with; it is carried by whichever camera view is selected. A new
+/// flight's camera starts outside the cockpit until a cockpit view takes it.
 /// </summary>
 [RequireComponent(typeof(Camera))]
 public class TGGameCamera : MonoBehaviour
@@ -12,6 +13,7 @@ public class TGGameCamera : MonoBehaviour
 
     private void Awake()
     {
+        isCameraCockpit = false;
         if (gameCamera == null)
             gameCamera = GetComponent<Camera>();
     }

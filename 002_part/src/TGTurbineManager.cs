@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One turbine: its start and shut-down sounds, and a running sound whose pitch and volume follow
-/// the throttle, checked every checkInterval seconds or at once after a view change.
+/// the throttle, checked every checkInterval seconds, or by every turbine at once after a view change.
 /// </summary>
 public class TGTurbineManager : MonoBehaviour
 {
@@ -37,7 +37,6 @@ public class TGTurbineManager : MonoBehaviour
         timer += Time.deltaTime;
         if (!forceExecutionNow && timer < checkInterval)
             return;
-        forceExecutionNow = false;
         timer = 0f;
 
         if (engineSound == null)
@@ -45,5 +44,11 @@ public class TGTurbineManager : MonoBehaviour
         float power = Mathf.Clamp01(Mathf.Abs(TGAircraftFacade.getThrottle()));
         engineSound.pitch = 0.8f + power * 0.6f;
         engineSound.volume = (TGGameCamera.isCameraCockpit ? cockpitVolume : 1f) * (0.3f + 0.7f * power);
+    }
+
+    // Every turbine has run its Update by now: the forced check is done for all of them.
+    private void LateUpdate()
+    {
+        forceExecutionNow = false;
     }
 }

@@ -214,12 +214,13 @@ namespace UnityEngine
             {
                 fixedClock += Time.fixedDeltaTime;
                 Time.inFixed = true;
-                foreach (MonoBehaviour mb in Scripts()) if (Runs(mb)) Call(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in Scripts()) if (Runs(mb) && mb.started) Call(mb, "FixedUpdate");
                 foreach (Component c in SceneComponents(false).ToList()) if (Runs(c)) c.EngineFixedUpdate();
                 Time.inFixed = false;
                 StartPending();
             }
-            foreach (MonoBehaviour mb in Scripts()) if (Runs(mb)) Call(mb, "Update");
+            StartPending(); // what an earlier Start created starts before its first Update
+            foreach (MonoBehaviour mb in Scripts()) if (Runs(mb) && mb.started) Call(mb, "Update");
             foreach (Component c in SceneComponents(false).ToList()) if (Runs(c)) c.EngineUpdate();
             foreach (MonoBehaviour mb in SceneComponents(true).OfType<MonoBehaviour>())
                 foreach (Invocation i in mb.invokes.ToList())
@@ -233,7 +234,7 @@ namespace UnityEngine
                     catch (TargetInvocationException e) { Report(e.InnerException); }
                 }
             Resume(c => c.steppedFrame < Time.frameCount && (c.wait == null || (c.wait is WaitForSeconds && c.resumeAt <= Time.time + 1e-5f)));
-            foreach (MonoBehaviour mb in Scripts()) if (Runs(mb)) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Scripts()) if (Runs(mb) && mb.started) Call(mb, "LateUpdate");
             Resume(c => c.wait is WaitForEndOfFrame);
             foreach (KeyValuePair<Object, float> d in destroys.ToList())
                 if (d.Value <= Time.time + 1e-5f) { destroys.Remove(d); DestroyNow(d.Key); }
