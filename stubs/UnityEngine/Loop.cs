@@ -219,6 +219,7 @@ namespace UnityEngine
                 Time.inFixed = false;
                 StartPending();
             }
+            StartPending(); // what an earlier Start created starts before its first Update
             foreach (MonoBehaviour mb in Scripts()) if (Runs(mb) && mb.started) Call(mb, "Update");
             foreach (Component c in SceneComponents(false).ToList()) if (Runs(c)) c.EngineUpdate();
             foreach (MonoBehaviour mb in SceneComponents(true).OfType<MonoBehaviour>())
