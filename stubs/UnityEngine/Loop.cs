@@ -219,6 +219,7 @@ namespace UnityEngine
                 Time.inFixed = false;
                 StartPending();
             }
+            StartPending(); // what came in after the frame's start (or fixed steps) starts before its first Update
             foreach (MonoBehaviour mb in Scripts()) if (Runs(mb)) Call(mb, "Update");
             foreach (Component c in SceneComponents(false).ToList()) if (Runs(c)) c.EngineUpdate();
             foreach (MonoBehaviour mb in SceneComponents(true).OfType<MonoBehaviour>())
