@@ -120,6 +120,10 @@ public class TGAircraft : MonoBehaviour
 
     public void init()
     {
+        if (inited)
+        {
+            return;
+        }
         inited = true;
         
         // The static points at whichever aircraft ran init() last.

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The landing aid at the destination: placed on the landing threshold, with the runway approach
-/// guide or, for helicopters, the helipad marker.
+/// The landing aid at the destination: the runway approach guide or, for helicopters, the helipad
+/// marker, placed on the landing threshold.
 /// </summary>
 public class TGLandingHelper : MonoBehaviour
 {
@@ -17,11 +17,15 @@ public class TGLandingHelper : MonoBehaviour
     public void InitHelper(bool isHelicopter)
     {
         this.isHelicopter = isHelicopter;
-        transform.position = thresholdLandingPosition;
-        transform.rotation = thresholdLandingRotation;
-        if (runwayGuide != null)
-            runwayGuide.SetActive(!isHelicopter);
-        if (helipadGuide != null)
-            helipadGuide.SetActive(isHelicopter);
+        // The helper itself stays where the HUD put it: the waypoint markers under it are placed by
+        // their world coordinates. Only the guides go to the threshold.
+        foreach (GameObject guide in new[] { runwayGuide, helipadGuide })
+        {
+            if (guide == null)
+                continue;
+            guide.transform.position = thresholdLandingPosition;
+            guide.transform.rotation = thresholdLandingRotation;
+            guide.SetActive(isHelicopter == (guide == helipadGuide));
+        }
     }
 }

@@ -239,6 +239,7 @@ public class TutorialConfigSet : MonoBehaviour
 
     void OnDestroy()
     {
+        TGGameManager.isTutorial = false;
         PlayerPrefs.DeleteKey("SELECTED_MISSION_AIRCRAFT_PREFAB");
         PlayerPrefs.DeleteKey("SELECTED_MISSION_CITY");
         PlayerPrefs.DeleteKey("SELECTED_MISSION_FROM_ICAO");
