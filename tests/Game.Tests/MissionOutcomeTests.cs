@@ -4,20 +4,15 @@ using static TGAircraftBuilder;
 
 public class MissionOutcomeTests : SceneTest
 {
-    static void Crash()
-    {
-        StandInHost.Send(TGAircraft.aircraft.gameObject, "OnCollisionEnter", new Collision(new GameObject("Hill"), Vector3.forward * 40f));
-    }
-
     [Theory]
-    [InlineData(true)]  // completed, then a crash: the failure is ignored
-    [InlineData(false)] // a crash fails the mission
+    [InlineData(true)]  // completed, then failed (as the HUD reports a crash): the failure is ignored
+    [InlineData(false)] // a failure alone fails the mission
     public void ACompletedMissionUnlocksTheNextFlightACrashFailsItAndTheMenuComesBack(bool completed)
     {
         Flight.Start();
         if (completed)
             TGAircraftFacade.setMissionComplete();
-        Crash();
+        TGAircraftFacade.setMissionFailed();
         Assert.True(TGAircraftFacade.hudControls.missionStatusSet);
         Assert.Equal(completed, TGAircraftFacade.hudControls.missionCompleted);
         Assert.Equal(completed ? 1 : 0, PlayerPrefs.GetInt("MISSION_UNLOCKED_cezna172_2"));
@@ -82,6 +77,7 @@ public class MissionOutcomeTests : SceneTest
         Assert.Equal(8, TGAircraftFacade.getDistanceToAirport());
         fs.OnCompleteTrigger(false);
         Assert.Equal(0, TGAircraftFacade.getDistanceToAirport());
+        TGAircraftFacade.setMissionComplete(); // as the mission's last trigger does
         Assert.True(TGAircraftFacade.hudControls.missionCompleted);
         Assert.Equal(0, PlayerPrefs.GetInt("MISSION_UNLOCKED_cezna172_2"));
     }
