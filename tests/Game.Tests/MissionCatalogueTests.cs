@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 // The menu tests' base: missions in the game's format, the start's menu scene (plus what a test adds); the static
 // events and fields the menu leaves set are cleared after each test.
-public abstract class MenuTest : SceneTest, IDisposable
+public abstract class MenuTest : SceneTest
 {
     protected FlightMissionScrollManager list;
 
@@ -51,14 +51,6 @@ public abstract class MenuTest : SceneTest, IDisposable
     }
 
     protected FlightMissionButton[] Rows() => list.content.GetComponentsInChildren<FlightMissionButton>();
-
-    public new void Dispose()
-    {
-        TGTools.Billing.onPurchasedInApp = null;
-        TGGameManager.selectedMission = null;
-        TGBuildConfig.BUILD_TYPE = TGBuildType.Free;
-        base.Dispose();
-    }
 }
 
 public class MissionCatalogueTests : MenuTest

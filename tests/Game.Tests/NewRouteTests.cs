@@ -8,15 +8,8 @@ using Object = UnityEngine.Object;
 
 // The menu (Scenes.Menu) of two Cessna missions; the start's GPS canvas given clickable fixes, runways, waypoints, a
 // heliport and two more cities (Las Vegas and Los Angeles, whose boxes touch).
-public abstract class RouteTest : SceneTest, IDisposable
+public abstract class RouteTest : SceneTest
 {
-    // The mission a menu row selects outlives the test, as a static does the scene: the next test's flight is another launch.
-    public new void Dispose()
-    {
-        TGGameManager.selectedMission = null;
-        base.Dispose();
-    }
-
     protected static string M(int index, int flight, string bundle, string city, string from, string to, string route) =>
         $"--- MISSION ---\nINDEX={index}\nBUNDLE={bundle}\nFLIGHT_NUMBER={flight}\nCITY={city}\nFROM_NAME={from} Airport\nFROM_ICAO={from}\nFROM_RUNWAY_NUMBER=10\nFROM_RUNWAY_OBJECT=r\n" +
         $"TO_NAME={to} Airport\nTO_ICAO={to}\nTO_RUNWAY_NUMBER=10\nTO_RUNWAY_OBJECT=r\nMISSION_ROUTE={route}\nREAL_DISTANCE=20\nCALCULATED_DISTANCE=20000\nFLIGHT_HOUR=10:00\n";

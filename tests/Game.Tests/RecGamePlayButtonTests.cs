@@ -5,21 +5,9 @@ using Xunit;
 using Style = TGRecGamePlayButton.ButtonStyle;
 using Pos = TGRecGamePlay.TGRecGamePlayPosition;
 
-public class RecGamePlayButtonTests : SceneTest, IDisposable
+public class RecGamePlayButtonTests : SceneTest
 {
     Button button;
-
-    public RecGamePlayButtonTests() { Clear(); }
-
-    void IDisposable.Dispose() { Clear(); Dispose(); }
-
-    // The TGTools stand-ins are static: no listener or switch outlives a test.
-    static void Clear()
-    {
-        TGTools.Social.onUpdatedSocialInformation = null;
-        TGTools.RecordGameplay.available = false;
-        TGTools.RecordGameplay.shown.Clear();
-    }
 
     void Load(Style style)
     {

@@ -22,6 +22,13 @@ public abstract class SceneTest : IDisposable
     public void Dispose()
     {
         StandInHost.Reset();
+        // Statics outlive a scene as they outlive a Unity scene load; the next test is another launch.
+        TGTools.Billing.onPurchasedInApp = null;
+        TGTools.Social.onUpdatedSocialInformation = null;
+        TGTools.RecordGameplay.available = false;
+        TGTools.RecordGameplay.shown.Clear();
+        TGGameManager.selectedMission = null;
+        TGBuildConfig.BUILD_TYPE = TGBuildType.Free;
         Directory.Delete(Data, true);
     }
 }
