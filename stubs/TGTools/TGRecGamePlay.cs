@@ -5,9 +5,6 @@ public class TGRecGamePlay
 {
     public enum TGRecGamePlayPosition
     {
-        TopLeft,
-        TopRight,
-        BottomLeft,
         BottomRight
     }
 

@@ -7,12 +7,6 @@ namespace TMPro
     {
         public string text = "";
         public float fontSize = 36;
-
-        public float alpha
-        {
-            get => color.a;
-            set => color.a = value;
-        }
     }
 
     public class TextMeshProUGUI : TMP_Text

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
         List<Delegate> calls = new List<Delegate>();
 
         protected void Add(Delegate d) => calls.Add(d);
-        protected void Remove(Delegate d) => calls.RemoveAll(d.Equals);
         public void RemoveAllListeners() => calls.Clear();
 
         // The listeners as they are now, less those on a destroyed object, as Unity skips them.
@@ -25,7 +24,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
 
         public void Invoke()
         {
@@ -40,7 +38,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
 
         public void Invoke(T0 arg0)
         {

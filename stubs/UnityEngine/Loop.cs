@@ -347,7 +347,6 @@ namespace UnityEngine
         public static void SetGrounded(WheelCollider wheel, bool grounded) { wheel.grounded = grounded; }
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
         public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
-        public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
         public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
         public static void SetMobilePlatform(bool mobile) { Application.isMobilePlatform = mobile; }
 

@@ -35,7 +35,7 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
     public enum AnimationBlendMode { Blend, Additive }
 
     public class AnimationClip : Object
@@ -117,7 +117,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
+    public enum ParticleSystemCurveMode { Constant, TwoConstants }
 
     public class ParticleSystem : Component
     {

@@ -3,9 +3,9 @@
 // Physics.Raycast hits nothing and collision messages (Collision, ContactPoint) come only from the host.
 namespace UnityEngine
 {
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum RigidbodyInterpolation { Interpolate }
+    public enum CollisionDetectionMode { ContinuousSpeculative }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public class Rigidbody : Component
     {
@@ -126,7 +126,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
+        public Vector3 point { get; }
     }
 
     public static class Physics

@@ -65,14 +65,11 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
     }
 
     public class TextAsset : Object
@@ -111,7 +108,7 @@ namespace UnityEngine
 
         internal static Object Blank(Type type, string name)
         {
-            Object blank = type == typeof(Texture) ? new Texture2D(1, 1)
+            Object blank = type == typeof(Texture) ? new Texture2D()
                 : type == typeof(Texture2D) || type == typeof(Material) || type == typeof(Mesh) || type == typeof(Sprite) || type == typeof(AudioClip)
                 ? (Object)Activator.CreateInstance(type) : null;
             if (blank != null) blank.name = name;
@@ -162,7 +159,7 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(folder); }
     }
 
-    public enum KeyCode { None = 0, K = 107, Keypad0 = 256, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260, Keypad6 = 262, Keypad8 = 264, Keypad9 = 265 }
+    public enum KeyCode { K = 107, Keypad0 = 256, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260, Keypad6 = 262, Keypad8 = 264, Keypad9 = 265 }
 
     public struct Touch
     {
@@ -220,7 +217,6 @@ namespace UnityEngine
         public int value;
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 
         // The project's own layers take the user slots from 8 on, in the order they are first asked for.
         public static int NameToLayer(string layerName)
@@ -238,7 +234,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
     }
 
@@ -247,12 +242,10 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     public sealed class HideInInspector : Attribute { }
     public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute

@@ -7,14 +7,10 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D() : this(1, 1) { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object
@@ -50,9 +46,7 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { P["t" + name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>("t" + name, null); }
         public void SetTextureOffset(string name, Vector2 value) { P["o" + name] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get("o" + name, Vector2.zero); }
         public void SetTextureScale(string name, Vector2 value) { P["s" + name] = value; }
-        public Vector2 GetTextureScale(string name) { return Get("s" + name, Vector2.one); }
     }
 
     public class Renderer : Component
@@ -118,11 +112,10 @@ namespace UnityEngine
         public Mesh mesh
         {
             get { if (shared == null || !ReferenceEquals(shared.owner, this)) shared = new Mesh(shared) { owner = this }; return shared; }
-            set { shared = value; }
         }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
+    public enum LightType { Directional, Point }
 
     public class Light : Behaviour
     {

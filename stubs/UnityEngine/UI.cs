@@ -134,26 +134,14 @@ namespace UnityEngine.UI
         }
 
         public SliderEvent onValueChanged = new SliderEvent();
-        float min, max = 1, v;
-
-        public float minValue
-        {
-            get => min;
-            set { min = value; this.value = v; }
-        }
-
-        public float maxValue
-        {
-            get => max;
-            set { max = value; this.value = v; }
-        }
+        float v;
 
         public float value
         {
             get => v;
             set
             {
-                float c = Mathf.Clamp(value, min, max);
+                float c = Mathf.Clamp01(value);
                 if (c == v) return;
                 v = c;
                 onValueChanged.Invoke(c);

@@ -9,10 +9,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        easeInQuad,
-        easeOutQuad,
-        easeInOutQuad,
-        easeInOutSine,
         easeOutExpo,
         linear
     }
@@ -20,7 +16,6 @@ public class iTween : MonoBehaviour
     public enum LoopType
     {
         none,
-        loop,
         pingPong
     }
 
@@ -88,10 +83,6 @@ public class iTween : MonoBehaviour
         }
         float e = ease switch
         {
-            EaseType.easeInQuad => p * p,
-            EaseType.easeOutQuad => p * (2 - p),
-            EaseType.easeInOutQuad => p < 0.5f ? 2 * p * p : 1 - 2 * (1 - p) * (1 - p),
-            EaseType.easeInOutSine => (1 - MathF.Cos(MathF.PI * p)) / 2,
             EaseType.easeOutExpo => 1 - MathF.Pow(2, -10 * p),
             _ => p
         };
