@@ -48,13 +48,13 @@ public static class Program
         if (pick == null)
             return 1;
 
-        // The player taps the family's aircraft and the last unlocked mission of the list, then flies.
+        // The player taps the family's aircraft and the last unlocked mission of the list, then fly now.
         foreach (AirplanesTypeButton type in Object.FindObjectsOfType<AirplanesTypeButton>())
             if (type.aircraftInfo.family == list.lastFamilySelected)
                 type.GetComponent<Button>().onClick.Invoke();
         pick.toggleButton.isOn = true;
         Console.WriteLine("selected: " + PlayerPrefs.GetString("SELECTED_MISSION_BUNDLE") + " flight " + PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER"));
-        StandInHost.LoadScene("GameScene");
+        Object.FindObjectOfType<FlyNowPressed>().GetComponent<Button>().onClick.Invoke();
         Fly();
         return failures == 0 ? 0 : 1;
     }

@@ -153,6 +153,7 @@ public static class Scenes
         manager.missionTxtFile = new TextAsset(missions);
         Transform canvas = Ui("Canvas", null).transform;
         FlyNowPressed flyNow = Ui("FlyNow", canvas).AddComponent<FlyNowPressed>();
+        flyNow.gameObject.AddComponent<Button>();
 
         FlightMissionScrollManager list = Ui("Missions", canvas).AddComponent<FlightMissionScrollManager>();
         list.myRectTransform = list.GetComponent<RectTransform>();

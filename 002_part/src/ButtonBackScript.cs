@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu's back button: remembers the screen opened over the menu and closes it again, then
-/// rebuilds the mission list so routes saved on that screen show up.
+/// rebuilds the mission list so routes saved on that screen show up, the player's mission still selected.
 /// </summary>
 public class ButtonBackScript : MonoBehaviour
 {
@@ -35,7 +35,14 @@ public class ButtonBackScript : MonoBehaviour
             objectToDisableOnBackClick.SetActive(false);
         objectToDisableOnBackClick = null;
 
-        if (flightMissionScrollManager != null)
-            flightMissionScrollManager.ReloadAllMissionsOnScreen();
+        if (flightMissionScrollManager == null)
+            return;
+        // The player's mission stays selected, unless a route saved on the closed screen asked for its own.
+        bool routeSaved = flightMissionScrollManager.useLastSelectedMissionToggle;
+        FlightMission kept = mainMenuSelectedMission != null ? mainMenuSelectedMission.myMission : null;
+        flightMissionScrollManager.ReloadAllMissionsOnScreen();
+        foreach (FlightMissionButton row in flightMissionScrollManager.content.GetComponentsInChildren<FlightMissionButton>())
+            if (!routeSaved && row.myMission == kept)
+                row.toggleButton.isOn = true;
     }
 }

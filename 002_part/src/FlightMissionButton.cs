@@ -79,6 +79,7 @@ public class FlightMissionButton : MonoBehaviour {
 
 		if (toggle) {
 			flyNowButton.lastMissionSelected = this;
+			flyNowButton.isAirplanePurchased = TGTools.Billing.IsPurchased(FindObjectOfType<FlightMissionScrollManager>().lastFamilySelected);
 			// These keys carry the chosen mission into the flight. Selecting another mission
 			// overwrites all of them.
 			PlayerPrefs.SetString("SELECTED_MISSION_BUNDLE", myMission.BUNDLE);

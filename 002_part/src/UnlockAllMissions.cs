@@ -28,7 +28,7 @@ public class UnlockAllMissions : MonoBehaviour {
             }
             PlayerPrefs.SetInt("ALL_MISSIONS_CLEARED", 1);
             PlayerPrefs.Save();
-            missionScrollManager.StartUpdateScrollItems(PlayerPrefs.GetString("SELECTED_MISSION_BUNDLE"));
+            missionScrollManager.StartUpdateScrollItems(missionScrollManager.lastFamilySelected);
             }
     }
 

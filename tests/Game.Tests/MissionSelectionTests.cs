@@ -1,6 +1,7 @@
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -44,6 +45,38 @@ public class MissionSelectionTests : MenuTest
         Assert.Same(rows[1].myMission, gps.selectedMission);
         Assert.Same(gps.gameObject, Object.FindObjectOfType<ButtonBackScript>().objectToDisableOnBackClick);
         Assert.Empty(StandInHost.Exceptions);
+    }
+
+    // Fly now flies the selected mission once it is unlocked.
+    [Fact]
+    public void FlyNowFliesTheSelectedUnlockedMission()
+    {
+        Menu(Cezna(2));
+        FlightMissionButton[] rows = Family("cezna172");
+        Button flyNow = list.flyNowButton.GetComponent<Button>();
+        rows[1].toggleButton.isOn = true;
+        flyNow.onClick.Invoke(); // locked
+        Assert.Equal("MenuScene", StandInHost.ActiveScene);
+        rows[0].toggleButton.isOn = true;
+        flyNow.onClick.Invoke();
+        StandInHost.RunFrames(1);
+        Assert.Equal("GameScene", StandInHost.ActiveScene);
+        Assert.Same(rows[0].myMission, TGGameManager.selectedMission);
+        Assert.Equal("TFFG", TGAircraftFacade.missionEndingAirport);
+    }
+
+    // Back from a route's preview keeps the player's mission selected, with its prefs.
+    [Fact]
+    public void BackFromAPreviewKeepsThePlayersMission()
+    {
+        Menu(Cezna(3));
+        FlightMissionButton[] rows = Family("cezna172");
+        rows[1].toggleButton.isOn = true;
+        rows[1].PreviewRoute();
+        StandInHost.RunFrames(2);
+        Object.FindObjectOfType<ButtonBackScript>().GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("FLIGHT 02", Rows().Single(r => r.toggleButton.isOn).FLIGHT_NUMBER.text);
+        Assert.Equal("2", PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER"));
     }
 
     // Families won with flight hours (baron, leerjet, embrear170) show their promo's hours text, not the buy button

@@ -24,6 +24,7 @@ public abstract class SceneTest : IDisposable
         StandInHost.Reset();
         // Statics outlive a scene as they outlive a Unity scene load; the next test is another launch.
         TGTools.Billing.onPurchasedInApp = null;
+        TGTools.Billing.purchased.Clear();
         TGTools.Social.onUpdatedSocialInformation = null;
         TGTools.RecordGameplay.available = false;
         TGTools.RecordGameplay.shown.Clear();

@@ -3,6 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class UnlockTests : MenuTest
 {
@@ -37,6 +38,37 @@ public class UnlockTests : MenuTest
         Assert.Equal((1, 1, 0), (PlayerPrefs.GetInt("ALL_MISSIONS_CLEARED"), PlayerPrefs.GetInt("MISSION_UNLOCKED_arbus380_99"), PlayerPrefs.GetInt("MISSION_UNLOCKED_arbus380_100")));
         Assert.False(bought.MessageScreen.activeSelf); // no family was bought
         Assert.Empty(StandInHost.Exceptions);
+    }
+
+    // With the player's route selected, the unlock-all rebuild keeps the family shown.
+    [Fact]
+    public void TheUnlockRebuildsTheFamilyShownWhenARouteIsSelected()
+    {
+        Menu(Cezna(2), Route("7"), Unlocks);
+        Family("cezna172")[0].toggleButton.isOn = true;
+        TGTools.Billing.Purchase("unlockmissions");
+        Assert.Equal("cezna172", list.lastFamilySelected);
+        Assert.Equal("*u,u,u", States(Rows())); // the route still selected
+    }
+
+    // A family bought by a test's purchase: its flight is flown, not bought, and the player may make a new route.
+    [Fact]
+    public void ABoughtFamilyIsRememberedAndOffersNewRoutes()
+    {
+        Menu(Cezna(1) + Mission("arbus380", "1"));
+        FlightMissionButton row = Family("arbus380")[0];
+        FlightMissionNewRoute newRoute = Object.FindObjectOfType<FlightMissionNewRoute>();
+        newRoute.SwitchToNewRoute();
+        Assert.True(newRoute.message.panel.activeSelf); // refused: unpaid
+        Assert.Null(TGGameManager.selectedMission);
+
+        TGTools.Billing.Purchase("arbus380");
+        Assert.Same(row.myMission, TGGameManager.selectedMission);
+        newRoute.message.panel.SetActive(false);
+        newRoute.SwitchToNewRoute();
+        StandInHost.RunFrames(2);
+        Assert.False(newRoute.message.panel.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<GPSMissionsManager>());
     }
 
     // Once only (ALL_MISSIONS_CLEARED), and only for its own purchase.
