@@ -16,11 +16,13 @@ public static class Scenes
 {
     public const string City = "SaintMartin";
 
-    // The city's airports: ICAO, latitude, longitude, elevation (m).
-    static readonly (string icao, float lat, float lon, float elevation)[] Airports =
+    // The city's airports: ICAO, name, latitude, longitude, elevation (m), runways.
+    static readonly (string icao, string name, float lat, float lon, float elevation, string[] runways)[] Airports =
     {
-        ("TNCM", 18.0410f, -63.1089f, 4f), ("TFFG", 18.0999f, -63.0472f, 2f),
-        ("TQPF", 18.2048f, -63.0551f, 39f), ("TFFJ", 17.9044f, -62.8436f, 15f)
+        ("TNCM", "Princess Juliana International Airport", 18.0410f, -63.1089f, 4f, new[] { "10", "28" }),
+        ("TFFG", "Grand Case Esperance Airport", 18.0999f, -63.0472f, 2f, new[] { "12", "30" }),
+        ("TQPF", "Clayton J. Lloyd International Airport", 18.2048f, -63.0551f, 39f, new[] { "10", "28" }),
+        ("TFFJ", "Gustaf III Airport", 17.9044f, -62.8436f, 15f, new[] { "10", "28" })
     };
 
     // The aircraft of each family: bundle, prefab, mass (kg), thrust at full power (N), lift factor, orbit distance (m).
@@ -42,7 +44,7 @@ public static class Scenes
     /// </summary>
     public static void Setup(string missions)
     {
-        List<string> thresholds = new List<string> { "TNCM_10", "TFFG_30" }; // the tutorial's flight (TutorialConfigSet)
+        List<string> thresholds = Airports.SelectMany(a => a.runways.Select(r => a.icao + "_" + r)).ToList(); // the routes' runways
         foreach (FlightMission m in Missions(missions))
             thresholds.AddRange(new[] { m.FROM_ICAO + "_" + m.FROM_RUNWAY_NUMBER, m.TO_ICAO + "_" + m.TO_RUNWAY_NUMBER });
         WriteWorld(thresholds);
@@ -96,6 +98,14 @@ public static class Scenes
     static Vector3 World(float lat, float lon, float y)
     {
         return new Vector3((lon + 63.211147f) / 0.454827f * 50574.5f - 25287.25f, y, (lat - 17.868166f) / 0.432356f * 50574.375f - 25287.19f);
+    }
+
+    // A runway's end on the GPS: where its threshold is in the world.
+    static GPSRunwayInfo RunwayEnd(string icao, string runway)
+    {
+        ThresholdInfos t = Threshold(icao + "_" + runway);
+        return new GPSRunwayInfo { FullNumber = runway, Number = int.Parse(runway), Latitude = (t.Position.z + 25287.19f) / 50574.375f * 0.432356f + 17.868166f,
+            Longitude = (t.Position.x + 25287.25f) / 50574.5f * 0.454827f - 63.211147f };
     }
 
     /// <summary>
@@ -192,10 +202,11 @@ public static class Scenes
         NewRoute(canvas, back);
     }
 
-    /// <summary>The menu's new-route and preview opener (FlightMissionNewRoute): it loads the GPS into the canvas, with a loading sign and a pilot's message box.</summary>
+    /// <summary>The menu's new-route button and preview opener (FlightMissionNewRoute): it loads the GPS into the canvas, with a loading sign and a pilot's message box.</summary>
     public static FlightMissionNewRoute NewRoute(Transform canvas, ButtonBackScript back)
     {
         FlightMissionNewRoute newRoute = Ui("NewRoute", canvas).AddComponent<FlightMissionNewRoute>();
+        newRoute.gameObject.AddComponent<Button>().onClick.AddListener(newRoute.SwitchToNewRoute);
         newRoute.parent = (RectTransform)canvas;
         newRoute.backButton = back;
         newRoute.loadingMessage = Ui("Loading", canvas, false);
@@ -207,7 +218,7 @@ public static class Scenes
 
     // ---- prefabs
 
-    /// <summary>A mission row of the menu list: FlightMissionButton on a toggle (which calls Toggled), with its texts and images.</summary>
+    /// <summary>A mission row of the menu list: FlightMissionButton on a toggle (which calls Toggled), with its texts, images and preview button.</summary>
     public static GameObject MissionButton()
     {
         GameObject row = Prefab("MissionButton", typeof(RectTransform));
@@ -230,6 +241,7 @@ public static class Scenes
         b.lockedImage = Ui("Locked", row.transform, false);
         b.playImage = Ui("Play", row.transform, false);
         b.playerAvatar = Ui("Avatar", row.transform, false).AddComponent<RawImage>();
+        Btn("Preview", row.transform).onClick.AddListener(b.PreviewRoute);
         return row;
     }
 
@@ -262,7 +274,7 @@ public static class Scenes
         return hud;
     }
 
-    /// <summary>The GPS (CanvasGPS): GPSMissionsManager with the city's airport fixes under fixesParent, the routes list and a message box.</summary>
+    /// <summary>The GPS (CanvasGPS): GPSMissionsManager with the city's airport fixes (buttons, names, runway ends) under fixesParent, the routes list and a message box.</summary>
     // Also the message box's text and buttons, the custom-route panel, the save-route button (SaveCustomRoute) and the delete buttons.
     public static GameObject Gps()
     {
@@ -273,9 +285,12 @@ public static class Scenes
         foreach (var a in Airports)
         {
             FixInfo fix = Ui(a.icao, city).AddComponent<FixInfo>();
+            fix.gameObject.AddComponent<Button>();
+            fix.descriptiveName = a.name;
             fix.latitude = a.lat;
             fix.longitude = a.lon;
             fix.type = FixTypes.AirportHard;
+            fix.runways = a.runways.Select(r => RunwayEnd(a.icao, r)).ToList();
         }
         gps.routesContent = Ui("Routes", canvas.transform).GetComponent<RectTransform>();
         gps.messageBox = Ui("MessageBox", canvas.transform).AddComponent<MessageBox>();

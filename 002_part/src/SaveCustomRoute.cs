@@ -142,6 +142,7 @@ public class SaveCustomRoute : MonoBehaviour
         FlightMission mission = AddCustomMissionAsNewMission();
         mission.FLIGHT_NUMBER = manager.missions[(manager.missions.IndexOf(missionsManager.selectedMission))].FLIGHT_NUMBER;
         manager.missions[(manager.missions.IndexOf(missionsManager.selectedMission))] = mission;
+        missionsManager.selectedMission = mission;
         PlayerPrefs.SetString("SELECTED_MISSION_FLIGHT_NUMBER", mission.FLIGHT_NUMBER); // the number kept: the one stored above names no mission
 
         WriteCustomMissionsToFile();
@@ -295,7 +296,7 @@ public class SaveCustomRoute : MonoBehaviour
         }
 
         mission.REAL_DISTANCE = realDistance.ToString();
-        mission.GAME_DISTANCE = gameDistance.ToString();
+        mission.GAME_DISTANCE = (gameDistance * 1000f).ToString(); // in metres, as FlightMission reads it
 
         // Custom missions always get a fixed flight hour.
         mission.FLIGHT_HOUR = "10:00";
@@ -444,6 +445,7 @@ public class SaveCustomRoute : MonoBehaviour
         if (missionsManager.selectedMission != null)
         {
             manager.missions.Remove(missionsManager.selectedMission);
+            missionsManager.selectedMission = null;
             WriteCustomMissionsToFile();
         }
 

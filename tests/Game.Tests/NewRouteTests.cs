@@ -37,15 +37,21 @@ public abstract class RouteTest : SceneTest
         Manager = Object.FindObjectOfType<FlightMissionManager>();
     }
 
-    // Opens the menu and a new route as the menu's button does (the airplane owned), letting the GPS load.
+    // Opens the menu and taps its new-route button (the family bought), letting the GPS load.
     protected void OpenNewRoute(bool helicopter = false)
     {
+        TGTools.Billing.Purchase("cezna172");
         OpenMenu();
-        Back.flyNowButton.isAirplanePurchased = true;
         NewRoute.helicopterSelected = helicopter;
-        NewRoute.SwitchToNewRoute();
-        StandInHost.RunFrames(2);
+        Tap(NewRoute);
         Gps = Object.FindObjectOfType<GPSMissionsManager>();
+    }
+
+    // A tap on the button of a menu object (the new-route button, a row's preview).
+    protected static void Tap(Component c, string name = null)
+    {
+        c.GetComponentsInChildren<Button>().First(b => name == null || b.name == name).onClick.Invoke();
+        StandInHost.RunFrames(2);
     }
 
     protected FlightMissionButton[] Rows => Object.FindObjectOfType<FlightMissionScrollManager>().content.GetComponentsInChildren<FlightMissionButton>();
@@ -66,16 +72,14 @@ public abstract class RouteTest : SceneTest
         Click("SaveRoute");
     }
 
+    // The start's GPS, with parallel runways at TQPF.
     static GameObject Canvas()
     {
         GameObject canvas = Scenes.Gps();
         GPSMissionsManager gps = canvas.GetComponent<GPSMissionsManager>();
         Transform sm = gps.fixesParent.GetChild(0);
-        foreach (FixInfo f in sm.GetComponentsInChildren<FixInfo>())
-            Clickable(f);
-        Runways(sm.Find("TNCM"), ("10", 18.041f, -63.12f), ("28", 18.041f, -63.10f));
+        sm.Find("TQPF").GetComponent<FixInfo>().runways.Clear();
         Runways(sm.Find("TQPF"), ("09L", 18.2048f, -63.06f), ("09R", 18.19f, -63.06f), ("27L", 18.2048f, -63.05f), ("27R", 18.19f, -63.05f));
-        Runways(sm.Find("TFFG"), ("12", 18.10f, -63.05f), ("30", 18.099f, -63.045f));
         Fix(sm, "WPE", 18.041f, -62.95f, FixTypes.Waypoint);
         Fix(sm, "WPW", 18.041f, -63.2f, FixTypes.Waypoint);
         Fix(sm, "WPN", 18.15f, -63.1089f, FixTypes.Waypoint);
@@ -96,13 +100,7 @@ public abstract class RouteTest : SceneTest
     static FixInfo Fix(Transform city, string name, float lat, float lon, FixTypes type)
     {
         FixInfo f = Node(name, city).gameObject.AddComponent<FixInfo>();
-        (f.latitude, f.longitude, f.type) = (lat, lon, type);
-        return Clickable(f);
-    }
-
-    static FixInfo Clickable(FixInfo f)
-    {
-        f.descriptiveName = f.name + " Airport";
+        (f.latitude, f.longitude, f.type, f.descriptiveName) = (lat, lon, type, name + " Airport");
         f.gameObject.AddComponent<Button>();
         return f;
     }
@@ -127,8 +125,8 @@ public class NewRouteTests : RouteTest
         Assert.False(pilot.panel.activeSelf);
         Assert.Null(Object.FindObjectOfType<GPSMissionsManager>());
 
-        Back.flyNowButton.isAirplanePurchased = true;
-        NewRoute.SwitchToNewRoute();
+        TGTools.Billing.Purchase("cezna172");
+        NewRoute.GetComponent<Button>().onClick.Invoke();
         Assert.True(NewRoute.loadingMessage.activeSelf);
         StandInHost.RunFrames(2);
         Gps = Object.FindObjectOfType<GPSMissionsManager>();
@@ -139,7 +137,7 @@ public class NewRouteTests : RouteTest
 
         Back.GetComponent<Button>().onClick.Invoke();
         Assert.False(Gps.gameObject.activeSelf);
-        Rows[0].PreviewRoute();
+        Tap(Rows[0], "Preview");
         Assert.True(Gps.gameObject.activeSelf);
         Assert.Single(Object.FindObjectsOfType<GPSMissionsManager>());
         Assert.Equal(new[] { "TNCM", "WPE", "TFFG" }, Parts);
@@ -150,17 +148,16 @@ public class NewRouteTests : RouteTest
     [Fact]
     public void PreviewFirstOpensTheMissionsCityThenANewRouteStartsEmpty()
     {
+        TGTools.Billing.Purchase("cezna172");
         OpenMenu();
-        Rows[1].PreviewRoute(); // the Las Vegas - Los Angeles mission
-        StandInHost.RunFrames(2);
+        Tap(Rows[1], "Preview"); // the Las Vegas - Los Angeles mission
         Gps = Object.FindObjectOfType<GPSMissionsManager>();
         Assert.Equal(new[] { "KLAS", "KLAX" }, Parts);
         Assert.Equal(new[] { "lasvegas" }, Gps.fixesParent.GetComponentsInChildren<Transform>().Where(t => t.parent == Gps.fixesParent).Select(t => t.name));
         Assert.False(Gps.deleteRouteButton.activeSelf);
 
         Back.GetComponent<Button>().onClick.Invoke();
-        Back.flyNowButton.isAirplanePurchased = true;
-        NewRoute.SwitchToNewRoute();
+        Tap(NewRoute);
         Assert.True(Gps.gameObject.activeSelf && Gps.deleteRouteButton.activeSelf);
         Assert.Empty(Parts);
         Assert.Empty(StandInHost.Exceptions);

@@ -11,8 +11,7 @@ public class OverwriteDeleteRouteTests : RouteTest
 
     void PreviewRoute7()
     {
-        Rows.Single(r => r.FLIGHT_NUMBER.text == "ROUTE 07").PreviewRoute();
-        StandInHost.RunFrames(2);
+        Tap(Rows.Single(r => r.FLIGHT_NUMBER.text == "ROUTE 07"), "Preview");
         Gps = Object.FindObjectOfType<GPSMissionsManager>();
     }
 
@@ -39,6 +38,26 @@ public class OverwriteDeleteRouteTests : RouteTest
         FlightMission route7 = Manager.missions.Single(m => m.FLIGHT_NUMBER == "7");
         Assert.Equal(route7To, route7.TO_ICAO);
         Assert.Equal(("TFFG", 6), (Manager.missions[0].TO_ICAO, Manager.missions[0].MISSION_INDEX)); // an overwrite takes a new index too
+        Assert.Empty(StandInHost.Exceptions);
+    }
+
+    // The GPS's selection follows an overwrite, which may be overwritten again; a delete clears it: the next save is new.
+    [Fact]
+    public void AnOverwrittenRouteIsOverwrittenAgainAndADeletedOneSavedAsNew()
+    {
+        OpenMenu(Custom);
+        PreviewRoute7();
+        DrawAndSave("TFFG");
+        Click("Overwrite");
+        Click("TFFJ"); // still editing
+        Click("SaveRoute");
+        Click("Overwrite");
+        Assert.Equal("ROUTE 7 saved.", Message);
+        Assert.Equal(("TFFJ", 3), (Manager.missions.Single(m => m.FLIGHT_NUMBER == "7").TO_ICAO, Manager.missions.Count));
+        Click("DeleteMission");
+        Click("Yes");
+        Click("SaveRoute");
+        Assert.Equal("ROUTE 3 saved.", Message);
         Assert.Empty(StandInHost.Exceptions);
     }
 
