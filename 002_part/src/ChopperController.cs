@@ -448,6 +448,12 @@ public class ChopperController : MonoBehaviour
         myBody.angularVelocity = Vector3.zero;
     }
 
+    void checkLanded()
+    {
+        if (isLanded)
+            stopafterland();
+    }
+
     public void stopafterland()
     {
         StartCoroutine(stopupdate());

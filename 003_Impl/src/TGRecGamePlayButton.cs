@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Requires a Button on the same GameObject. The click handler is only wired once social
-/// information arrives and recording is available.
+/// Requires a Button on the same GameObject. The button shows, or turns interactable, with its click
+/// wired once social information arrives and recording is available; it listens until it is destroyed.
 /// </summary>
 public class TGRecGamePlayButton : MonoBehaviour
 {    
@@ -24,7 +24,7 @@ public class TGRecGamePlayButton : MonoBehaviour
     private void Start () {
     
     }
-    void OnEnable(){
+    void Awake(){
         if (TGTools.Social != null) {
             // Starts in the unavailable state until the social update arrives.
             UpdateButtonState(false);
@@ -40,6 +40,8 @@ public class TGRecGamePlayButton : MonoBehaviour
     void UpdateButtonState(bool recordingAvailable) {
         Button btn = GetComponent<Button>();
         if(recordingAvailable) {
+            btn.interactable = true;
+            gameObject.SetActive(true);
             btn.onClick.RemoveAllListeners();
             btn.onClick.AddListener( () => {StartRecording();});            
         }else {
@@ -50,7 +52,7 @@ public class TGRecGamePlayButton : MonoBehaviour
             }
         }
     }
-    void OnDisable(){
+    void OnDestroy(){
         if (TGTools.Social != null) {
             TGTools.Social.onUpdatedSocialInformation -= onUpdatedSocialInformation;
         }

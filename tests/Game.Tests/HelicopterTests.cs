@@ -44,26 +44,27 @@ public class HelicopterTests : SceneTest
     }
 
     static bool onGround;
+    static float pad;
 
-    static ChopperController Load(GameObject prefab)
+    static ChopperController Load(GameObject prefab, float height = 0f)
     {
-        CrashTests.Flight(prefab, Vector3.zero);
+        CrashTests.Flight(prefab, Vector3.up * (pad = height));
         onGround = true;
         return Object.FindObjectOfType<ChopperController>();
     }
 
-    // Frames with the physics engine's part for the skids: at height 0 they rest on the pad and touch, and the aircraft
-    // gets OnCollisionEnter / OnCollisionExit as it lands or lifts off.
+    // Frames with the physics engine's part for the skids: at the pad's height they rest on it and touch, and the
+    // aircraft gets OnCollisionEnter / OnCollisionExit as it lands or lifts off.
     static void Fly(float seconds)
     {
         for (int i = 0; i < Mathf.RoundToInt(seconds * 60f); i++)
         {
             Transform t = TGAircraft.aircraftTransform;
             Rigidbody body = t.GetComponent<Rigidbody>();
-            bool touching = t.position.y <= 0.001f;
+            bool touching = t.position.y <= pad + 0.001f;
             if (touching)
             {
-                t.position = new Vector3(t.position.x, 0f, t.position.z);
+                t.position = new Vector3(t.position.x, pad, t.position.z);
                 body.velocity = new Vector3(body.velocity.x, Mathf.Max(body.velocity.y, 0f), body.velocity.z);
             }
             foreach (WheelCollider w in t.GetComponentsInChildren<WheelCollider>())
@@ -168,5 +169,19 @@ public class HelicopterTests : SceneTest
         StandInHost.RunSeconds(3.1f); // a flicker already due still comes, then no more
         for (int i = 0; i < 60 * 4; i++, StandInHost.RunFrames(1))
             Assert.True(main.fast.enabled && tail.fast.enabled);
+    }
+
+    [Fact]
+    public void ARooftopLandingHoldsTheHelicopterStillThreeSecondsOn()
+    {
+        ChopperController c = Load(Prefab(), 50f); // on a roof 50 m up: lift off, then set down on it again
+        TGAircraftFacade.changeThrottle(1f);
+        Fly(11f);
+        TGAircraftFacade.changeThrottle(0f);
+        for (int i = 0; i < 30 && !c.isLanded; i++)
+            Fly(0.5f);
+        TGAircraftFacade.changeThrottle(1f); // still landed 3 s on: its motion is zeroed every 0.05 s from then on
+        Fly(5f);
+        Assert.InRange(c.transform.position.y, 50f, 51f);
     }
 }

@@ -30,11 +30,14 @@ public class RecGamePlayButtonTests : SceneTest
         StandInHost.RunFrames(1);
     }
 
-    [Fact]
-    public void ClickShowsTheRecorderAtItsPositionOnceRecordingIsAvailable()
+    [Theory]
+    [InlineData(Style.HIDE_BUTTON)]
+    [InlineData(Style.DISABLE_BUTTON)]
+    public void ClickShowsTheRecorderAtItsPositionOnceRecordingIsAvailable(Style style)
     {
-        Load(Style.HIDE_BUTTON);
+        Load(style);
         SocialUpdate(true);
+        Assert.True(button.gameObject.activeSelf && button.interactable); // shown, or turned interactable
         button.onClick.Invoke();
         Assert.Equal(new[] { Pos.BottomRight }, TGTools.RecordGameplay.shown);
         Assert.Empty(StandInHost.Exceptions);
@@ -65,13 +68,11 @@ public class RecGamePlayButtonTests : SceneTest
     }
 
     [Fact]
-    public void OnDisableItStopsListeningAndClearsItsClicks()
+    public void AHiddenButtonStopsListeningWhenItsSceneEnds()
     {
-        Load(Style.DISABLE_BUTTON);
+        Load(Style.HIDE_BUTTON);
+        StandInHost.LoadScene("Menu"); // the menu again: a new button
         SocialUpdate(true);
-        button.gameObject.SetActive(false);
-        SocialUpdate(true);
-        button.onClick.Invoke();
-        Assert.Empty(TGTools.RecordGameplay.shown);
+        Assert.Empty(StandInHost.Exceptions);
     }
 }

@@ -58,8 +58,8 @@ public class TestRigTests : SceneTest
         Assert.Equal(wheelHeight, wheel.transform.position.y, 4);
     }
 
-    // A part holding a unit box mesh (8 corners, 12 triangles facing out) and TGAreaTest, away from the origin.
-    static void Measure(Vector3 scale, float turn)
+    // A part holding a unit box mesh (8 corners, 12 triangles facing out) and TGAreaTest, x metres east of the origin.
+    static void Measure(Vector3 scale, float turn, float x = 30f)
     {
         Vector3[] v = Enumerable.Range(0, 8).Select(i => new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)).ToArray();
         Mesh box = new Mesh { vertices = v, triangles = new[] { 0, 1, 3, 0, 3, 2, 4, 6, 7, 4, 7, 5, 0, 4, 5, 0, 5, 1, 2, 3, 7, 2, 7, 6, 0, 2, 6, 0, 6, 4, 1, 5, 7, 1, 7, 3 } };
@@ -67,7 +67,7 @@ public class TestRigTests : SceneTest
         {
             GameObject go = new GameObject("Part", typeof(MeshFilter), typeof(TGAreaTest));
             go.GetComponent<MeshFilter>().sharedMesh = box;
-            go.transform.position = new Vector3(30f, 5f, -7f);
+            go.transform.position = new Vector3(x, 5f, -7f);
             go.transform.rotation = Quaternion.Euler(turn, turn, 0f);
             go.transform.localScale = scale;
         });
@@ -85,9 +85,10 @@ public class TestRigTests : SceneTest
     [Theory]
     [InlineData(2f, 1f, 1f, 45f, 10f, 2f)] // turning does not change them
     [InlineData(-1f, 2f, 1f, 0f, 10f, 2f)] // a mirrored part still has a positive volume
-    public void AMeshsAreaAndVolumeTakeItsScale(float sx, float sy, float sz, float turn, float area, float volume)
+    [InlineData(0.05f, 1f, 2f, 30f, 4.3f, 0.1f, 14600f)] // as exact 14.6 km out
+    public void AMeshsAreaAndVolumeTakeItsScale(float sx, float sy, float sz, float turn, float area, float volume, float x = 30f)
     {
-        Measure(new Vector3(sx, sy, sz), turn);
+        Measure(new Vector3(sx, sy, sz), turn, x);
         float[] logged = StandInHost.Logs.Select(l => float.Parse(l.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
         Assert.Equal(area, logged[0], 4);
         Assert.Equal(volume, logged[1], 4);
