@@ -69,14 +69,15 @@ public static class Program
         return StandInHost.ActiveScene;
     }
 
-    // A few seconds of the flight scene at full throttle, read as the HUD reads them.
+    // A few seconds of the flight scene under its sky's hour, the HUD's throttle lever pushed full, read as the HUD reads them.
     static void Fly()
     {
         StandInHost.RunFrames(1);
+        int sky = Mathf.RoundToInt(TOD_Sky.Instance.Cycle.Hour * 60f);
         Console.WriteLine(StandInHost.ActiveScene + ": " + PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB") + " over "
             + TGGameManager.cityName + ", " + TGAircraftFacade.missionStartingAirport + " runway " + PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER")
-            + " to " + TGAircraftFacade.missionEndingAirport + ", full throttle");
-        TGAircraftFacade.changeThrottle(1f);
+            + " to " + TGAircraftFacade.missionEndingAirport + ", sky at " + sky / 60 + ":" + (sky % 60).ToString("00") + ", full throttle");
+        Object.FindObjectOfType<HUDThrottle>().slider.value = 1f;
         for (int s = 3; s <= 30; s += 3)
         {
             Scenes.Run(3f);

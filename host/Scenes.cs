@@ -121,10 +121,11 @@ public static class Scenes
 
     // ---- scenes
 
-    /// <summary>The flight scene: the game manager with its inspector fields and a sun.</summary>
+    /// <summary>The flight scene: the game manager with its inspector fields, a sun and the time-of-day sky.</summary>
     public static void Flight()
     {
         Node("Sun", null).AddComponent<Light>().type = LightType.Directional;
+        Node("Sky", null, typeof(TOD_Sky));
         TGGameManager manager = Node("GameManager", null).AddComponent<TGGameManager>();
         manager.planeIconSprite = new Sprite { name = "planeIcon" };
         manager.waypointObject = Prefab("Waypoint", typeof(RectTransform));
@@ -145,7 +146,8 @@ public static class Scenes
     /// <summary>
     /// The menu: the mission list of the missions text (manager, scroll list with its mission-button prefab, toggle
     /// group, buy/unlock/hours objects, fly-now and back buttons), a family strip item (TGMenuItemButton named after
-    /// the bundle) per family of the missions, and an aircraft type button (AirplanesTypeButton) per family's aircraft.
+    /// the bundle) per family of the missions, an aircraft type button (AirplanesTypeButton) per family's aircraft, and
+    /// the weather panel (HUDWeatherChange, which the selected mission's hour is saved for).
     /// </summary>
     public static void Menu(string missions)
     {
@@ -189,6 +191,7 @@ public static class Scenes
             type.aircraftInfo = Resources.Load<GameObject>("Aircraft/" + f.prefab).GetComponent<TGAircraftInfo>();
         }
         NewRoute(canvas, back);
+        Ui("Weather", canvas).AddComponent<HUDWeatherChange>();
     }
 
     /// <summary>The menu's new-route and preview opener (FlightMissionNewRoute): it loads the GPS into the canvas, with a loading sign and a pilot's message box.</summary>
@@ -233,21 +236,25 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The flight HUD (Hud/HUD-FLYWINGS): HUDControls, HUDReferenceToDisables and the TGAircraftFacade that hands
-    /// HUDControls on; a first child holding HUD-Pause (hidden), the menu button, the tab bar, the fade cover, the
-    /// mission arrow and the minimap; and Layout/LandingHelper with TGLandingHelper.
+    /// The flight HUD (Hud/HUD-FLYWINGS): HUDControls, HUDReferenceToDisables, HUDWeatherChange and the TGAircraftFacade
+    /// that hands HUDControls on; a first child holding HUD-Pause (hidden), the menu button, the tab bar (the Control tab's
+    /// drawer holds the rudder slider), the fade cover, the mission arrow, the minimap, the throttle lever (a slider) and
+    /// the mission complete and failed panels (hidden); and Layout/LandingHelper with TGLandingHelper.
     /// </summary>
     public static GameObject Hud()
     {
         GameObject hud = Prefab("HUD-FLYWINGS", typeof(RectTransform));
         HUDControls controls = hud.AddComponent<HUDControls>();
         hud.AddComponent<TGAircraftFacade>().myHudControl = controls;
+        hud.AddComponent<HUDWeatherChange>();
         Transform panel = Ui("Panel", hud.transform).transform;
         HUDPause pause = Ui("HUD-Pause", panel, false).AddComponent<HUDPause>();
         Ui("Menu", panel).AddComponent<HUDMenu>().pauseMenu = pause;
         Transform tabs = Ui("Tabs", panel).transform;
         tabs.gameObject.AddComponent<HUDAbasController>();
-        Ui("Tab", tabs).AddComponent<HUDButtonAba>().gaveta = Ui("Drawer", tabs, false);
+        GameObject drawer = Ui("ControlPanel", tabs, false);
+        Ui("Control", tabs).AddComponent<HUDButtonAba>().gaveta = drawer;
+        Ui("Rudder", drawer.transform).AddComponent<Slider>().onValueChanged.AddListener(drawer.AddComponent<HUDRudder>().onValueChange);
         HUDFadeOut fade = Ui("FadeOut", panel, false).AddComponent<HUDFadeOut>();
         fade.group = fade.gameObject.AddComponent<CanvasGroup>();
         hud.AddComponent<HUDReferenceToDisables>().hudFadeOut = fade;
@@ -255,6 +262,11 @@ public static class Scenes
         TGMinimapController map = Ui("Minimap", panel).AddComponent<TGMinimapController>();
         map.PlayerMinimapIcon = Ui("Player", map.transform).GetComponent<RectTransform>();
         map.AirportMinimapIcon = Ui("Airport", map.transform).GetComponent<RectTransform>();
+        HUDThrottle throttle = Ui("Throttle", panel).AddComponent<HUDThrottle>();
+        throttle.slider = throttle.gameObject.AddComponent<Slider>();
+        throttle.slider.onValueChanged.AddListener(throttle.OnValueChange);
+        controls.missionCompletePanel = Ui("MissionComplete", panel, false);
+        controls.missionFailedPanel = Ui("MissionFailed", panel, false);
 
         Ui("LandingHelper", Ui("Layout", hud.transform).transform).AddComponent<TGLandingHelper>();
         controls.airportPoint = Ui("AirportPoint", hud.transform);
@@ -294,8 +306,8 @@ public static class Scenes
     /// <summary>
     /// An aircraft prefab (Aircraft/&lt;prefab&gt;): rigidbody, TGAircraft with its engine power and lift, the managers
     /// TGAircraft.init reads, AirplaneController with its animation, TGAircraftCreator's livery meshes, three wheels,
-    /// and the camera rig: CameraManager with one view per TGAircraftFacade.Cameras (orbit with TGMouseOrbit) and the
-    /// game camera.
+    /// the camera rig: CameraManager with one view per TGAircraftFacade.Cameras (orbit with TGMouseOrbit) and the
+    /// game camera, and the lights registered with TGAircraftCreator (a steady landing light, a strobe, a transponder).
     /// </summary>
     public static GameObject Aircraft(string prefab, string family, float mass, float thrust, float lift, float view)
     {
@@ -340,6 +352,13 @@ public static class Scenes
         cameras.cameras = Enum.GetNames(typeof(TGAircraftFacade.Cameras)).Select(n => Node(n, cameras.transform)).ToArray();
         cameras.cameras[(int)TGAircraftFacade.Cameras.orbit].AddComponent<TGMouseOrbit>().distance = view;
         cameras.gameCamera = Node("GameCamera", cameras.transform).AddComponent<TGGameCamera>();
+        foreach (var (group, blink) in new[] { (TGAircraftFacade.Lights.Landing, TGLight.LIGHT_NORMAL), (TGAircraftFacade.Lights.Strobe, TGLight.LIGHT_BLINK), (TGAircraftFacade.Lights.Transponder, TGLight.LIGHT_TRANSPONDER) })
+        {
+            TGLight light = Add<TGLight>(group.ToString(), a.transform);
+            (light.lightGroup, light.isBlink, light.scale, light.cameraTransform) = (group, blink, Vector3.one, cameras.gameCamera.transform);
+            (light.glowTransform, light.pivotTransform) = (Node("glow", light.transform).transform, Node("pivot", light.transform).transform);
+            creator.addToLights(light.gameObject);
+        }
 
         TGAircraft aircraft = a.AddComponent<TGAircraft>();
         aircraft.m_MaxEnginePower = thrust;
@@ -387,5 +406,11 @@ public static class Scenes
     static TextMeshProUGUI Text(string name, Transform parent)
     {
         return Ui(name, parent).AddComponent<TextMeshProUGUI>();
+    }
+
+    // The lever's slider calls onValueChange(), as an Inspector listener without an argument does.
+    static void OnValueChange(this HUDThrottle lever, float value)
+    {
+        lever.onValueChange();
     }
 }

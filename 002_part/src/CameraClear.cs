@@ -59,5 +59,6 @@ public class CameraClear : AircraftCamera {
 		TGGameCamera cam = FindObjectOfType<TGGameCamera>();
 		if (cam != null && nearBKP >= 0f)
 			cam.GetComponent<Camera>().nearClipPlane = nearBKP;
+		TGTurbineManager.forceExecutionNow = true;
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Applies the weather time saved under HUDWeaterTime.prefixWeather to the sky. weatherChange is the
-/// live instance.
+/// Applies the weather time saved under HUDWeaterTime.prefixWeather to the sky, and at its start when
+/// one is saved. weatherChange is the live instance.
 /// </summary>
 public class HUDWeatherChange : MonoBehaviour
 {
@@ -14,6 +14,12 @@ public class HUDWeatherChange : MonoBehaviour
     void Awake()
     {
         weatherChange = this;
+    }
+
+    void Start()
+    {
+        if (PlayerPrefs.HasKey(HUDWeaterTime.prefixWeather + "HOUR"))
+            updateWeather();
     }
 
     public void updateWeather()

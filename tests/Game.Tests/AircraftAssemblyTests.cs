@@ -49,14 +49,8 @@ public static class Jet
         }
         foreach (string w in new[] { "WheelFront", "WheelLeft", "WheelRight" })
             c.addToRotatingWheels(Node("tyre", t.Find(w), typeof(RotatingWheels)));
-        foreach (var (name, blink) in new[] { ("Landing", 0), ("Strobe", 1), ("Transponder", 2) })
-        {
-            TGLight l = Add<TGLight>(name, t);
-            (l.lightGroup, l.isBlink, l.scale, l.cameraTransform) = (Enum.Parse<TGAircraftFacade.Lights>(name), blink, Vector3.one * 2f, cam);
-            var p = Nodes(l.transform, "glow", "pivot", "projection");
-            (l.glowTransform, l.pivotTransform, l.projectionTransform) = (p[0], p[1], p[2]);
-            c.addToLights(l.gameObject);
-        }
+        foreach (TGLight l in c.lstLightsVetor.Select(x => x.GetComponent<TGLight>()))
+            (l.scale, l.projectionTransform) = (Vector3.one * 2f, Node("projection", l.transform).transform);
         LightManager flare = Add<LightManager>("Flare", t);
         (flare.blinkTime, flare.aircraftSize, flare.isFarol) = (1f, 37f, true);
         Node("lamp", flare.transform, typeof(Light));

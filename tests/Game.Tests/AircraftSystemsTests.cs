@@ -53,6 +53,18 @@ public class AircraftSystemsTests : SceneTest
         Assert.Empty(StandInHost.Exceptions);
     }
 
+    [Fact]
+    public void TheHostsAircraftSwitchesALightGroupOffAndOn()
+    {
+        Transform landing = Flight.Start().transform.Find("Landing");
+        TGAircraftFacade.changeLight(TGAircraftFacade.Lights.Landing, false);
+        Scenes.Run(0.1f);
+        Assert.Equal(Vector3.zero, landing.localScale);
+        TGAircraftFacade.changeLight(TGAircraftFacade.Lights.Landing, true);
+        Scenes.Run(0.1f);
+        Assert.Equal(Vector3.one, landing.localScale);
+    }
+
     // Flap moves given at 2.1 s and (after '|') at 3.5 s, and where each detent move stopped (angle, clip position).
     [Theory]
     [InlineData("+++++", new[] { 10f, 20f, 30f }, new[] { 1 / 3f, 2 / 3f, 1f })] // one detent at a time, up to the last

@@ -12,8 +12,8 @@ public class EngineLessonTests : SceneTest
 
     string Hint => lesson == null ? "done" : string.Join(",", lesson.Sequences.Where(h => h.activeSelf).Select(h => h.name));
 
-    // The engine-start lesson of the flight school: a mission holding the lesson's five hints, on a HUD whose tab
-    // bar holds an engine panel (a switch, the starter) and a control panel (the rudder slider).
+    // The engine-start lesson of the flight school: a mission holding the lesson's five hints, on the host's HUD (its
+    // Control tab opens on the rudder) whose tab bar gains an engine panel (a switch, the starter).
     void Launch()
     {
         GameObject m = StandInHost.Prefab(new GameObject("StartEngine"));
@@ -25,16 +25,11 @@ public class EngineLessonTests : SceneTest
         Fly(m, () =>
         {
             Transform tabs = Resources.Load<GameObject>("Hud/HUD-FLYWINGS").transform.Find("Panel/Tabs");
-            foreach (string tab in new[] { "Engine", "Control" })
-            {
-                GameObject drawer = Node(tab + "Panel", tabs);
-                drawer.SetActive(false);
-                Node(tab, tabs).AddComponent<HUDButtonAba>().gaveta = drawer;
-            }
-            Transform engine = tabs.Find("EnginePanel"), control = tabs.Find("ControlPanel");
-            engine.gameObject.AddComponent<TGEngineStarter>();
-            Node("Switch", engine).AddComponent<TGButtonSwitch>();
-            Node("Slider", control).AddComponent<Slider>().onValueChanged.AddListener(control.gameObject.AddComponent<HUDRudder>().onValueChange);
+            GameObject engine = Node("EnginePanel", tabs);
+            engine.SetActive(false);
+            Node("Engine", tabs).AddComponent<HUDButtonAba>().gaveta = engine;
+            engine.AddComponent<TGEngineStarter>();
+            Node("Switch", engine.transform).AddComponent<TGButtonSwitch>();
         });
         lesson = Object.FindObjectOfType<FSStartEngineTutorial>();
     }
@@ -59,7 +54,7 @@ public class EngineLessonTests : SceneTest
         Step("Hint3", 4f); // the engine spools past 70 rpm
         Open("Control");
         Step("Hint4");
-        Object.FindObjectOfType<Slider>().value = 0.4f;
+        Object.FindObjectOfType<HUDRudder>().GetComponentInChildren<Slider>().value = 0.4f;
         Step("done");
         Assert.Equal(0.4f, TGAircraftFacade.getRudderInput());
         Assert.Empty(StandInHost.Exceptions);

@@ -47,6 +47,17 @@ public class FlightCameraTests : SceneTest
     }
 
     [Fact]
+    public void BackFromTheClearViewTheEnginesAreAtOnceAtOutsideVolume()
+    {
+        TGAircraft a = Jet.Fly();
+        TGAircraftFacade.changeThrottle(0.5f);
+        Scenes.Run(1f);
+        View(Cameras.clear);
+        View(Cameras.orbit);
+        Assert.All(a.aircraftCreator.lstTurbinesVetor, e => Assert.Equal(0.65f, e.GetComponent<TGTurbineManager>().engineSound.volume, 3));
+    }
+
+    [Fact]
     public void TheCinematicViewFliesOnTheKeypadAndTheTowerViewWatchesTheAircraft()
     {
         TGAircraft a = Jet.Fly();

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static TGAircraftBuilder;
 
@@ -9,9 +10,9 @@ static class Flight
     // Two Cessna flights: TNCM 10 -> TFFG 30, and TFFG 12 -> TFFJ 10 by way of TQPF (GPS fix 2).
     internal const string Missions =
         "--- MISSION ---\nBUNDLE = cezna172\nFLIGHT_NUMBER = 1\nCITY = SAINT MARTIN\nFROM_ICAO = TNCM\nFROM_RUNWAY_NUMBER = 10\n" +
-        "TO_ICAO = TFFG\nTO_RUNWAY_NUMBER = 30\nMISSION_ROUTE = TNCM|-1#TFFG|-2\n" +
+        "TO_ICAO = TFFG\nTO_RUNWAY_NUMBER = 30\nMISSION_ROUTE = TNCM|-1#TFFG|-2\nFLIGHT_HOUR = 16:30\n" +
         "--- MISSION ---\nBUNDLE = cezna172\nFLIGHT_NUMBER = 2\nCITY = SAINT MARTIN\nFROM_ICAO = TFFG\nFROM_RUNWAY_NUMBER = 12\n" +
-        "TO_ICAO = TFFJ\nTO_RUNWAY_NUMBER = 10\nMISSION_ROUTE = TFFG|-1#TQPF|2#TFFJ|-2\n";
+        "TO_ICAO = TFFJ\nTO_RUNWAY_NUMBER = 10\nMISSION_ROUTE = TFFG|-1#TQPF|2#TFFJ|-2\nFLIGHT_HOUR = 7:15\n";
 
     // The prefs FlightMissionButton and AirplanesTypeButton write, then the flight scene; dress changes the prefab first.
     internal static TGAircraft Start(int flight = 0, string prefab = "cessna_172", Action<GameObject> dress = null)
@@ -96,6 +97,19 @@ public class FlightControlTests : SceneTest
         Assert.True(a.cameraManager.cameras[(int)TGAircraftFacade.Cameras.cockpit].activeSelf);
         Assert.False(a.cameraManager.cameras[(int)TGAircraftFacade.Cameras.orbit].activeSelf);
         Assert.Empty(StandInHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheHudsLeverAndPedalsDriveTheAircraftAndItsPanelShowsTheOutcome()
+    {
+        Flight.Start();
+        HUDControls hud = TGAircraftFacade.hudControls;
+        hud.GetComponentInChildren<HUDThrottle>().slider.value = 0.8f;
+        hud.GetComponentInChildren<HUDButtonAba>().onClick(); // the Control tab opens on the pedals
+        hud.GetComponentInChildren<HUDRudder>().GetComponentInChildren<Slider>().value = 0.3f;
+        Assert.Equal((0.8f, 0.3f), (TGAircraftFacade.getThrottle(), TGAircraftFacade.getRudderInput()));
+        TGAircraftFacade.setMissionFailed();
+        Assert.Equal((false, true), (hud.missionCompletePanel.activeSelf, hud.missionFailedPanel.activeSelf));
     }
 
     [Theory]

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // TOD_LoadSkyFromFile applies a sky configuration; TOD_Animation moves the clouds with the wind and turns the billboards.
@@ -42,6 +43,18 @@ public class SkySetupTests : SceneTest
 
         Assert.Equal(3f, own.Cycle.Hour);
         Assert.Equal(12f, shared.Cycle.Hour);
+        Assert.Empty(StandInHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheFlightsSkyIsAtTheHourOfTheMissionSelectedInTheMenu()
+    {
+        Scenes.Setup(Flight.Missions);
+        StandInHost.LoadScene("MenuScene");
+        StandInHost.RunFrames(2);
+        Object.FindObjectOfType<TGMenuItemButton>().GetComponent<Button>().onClick.Invoke(); // its first flight selected, at 16:30
+        Flight.Start();
+        Assert.Equal(16.5f, TOD_Sky.Instance.Cycle.Hour);
         Assert.Empty(StandInHost.Exceptions);
     }
 
