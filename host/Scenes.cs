@@ -251,7 +251,7 @@ public static class Scenes
     /// <summary>
     /// The flight HUD (Hud/HUD-FLYWINGS): HUDControls, HUDReferenceToDisables, HUDWeatherChange and the TGAircraftFacade
     /// that hands HUDControls on; a first child holding HUD-Pause (hidden), the menu button, the tab bar (the Control tab's
-    /// drawer holds the rudder slider), the fade cover, the mission arrow, the minimap, the throttle lever (a slider) and
+    /// drawer holds the rudder slider, -1..1), the fade cover, the mission arrow, the minimap, the throttle lever (a slider) and
     /// the mission complete and failed panels (hidden); and Layout/LandingHelper with TGLandingHelper.
     /// </summary>
     public static GameObject Hud()
@@ -267,7 +267,9 @@ public static class Scenes
         tabs.gameObject.AddComponent<HUDAbasController>();
         GameObject drawer = Ui("ControlPanel", tabs, false);
         Ui("Control", tabs).AddComponent<HUDButtonAba>().gaveta = drawer;
-        Ui("Rudder", drawer.transform).AddComponent<Slider>().onValueChanged.AddListener(drawer.AddComponent<HUDRudder>().onValueChange);
+        Slider pedals = Ui("Rudder", drawer.transform).AddComponent<Slider>();
+        pedals.minValue = -1f; // centred: left and right rudder
+        pedals.onValueChanged.AddListener(drawer.AddComponent<HUDRudder>().onValueChange);
         HUDFadeOut fade = Ui("FadeOut", panel, false).AddComponent<HUDFadeOut>();
         fade.group = fade.gameObject.AddComponent<CanvasGroup>();
         hud.AddComponent<HUDReferenceToDisables>().hudFadeOut = fade;

@@ -134,6 +134,7 @@ namespace UnityEngine.UI
         }
 
         public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue; // the top stays at 1
         float v;
 
         public float value
@@ -141,7 +142,7 @@ namespace UnityEngine.UI
             get => v;
             set
             {
-                float c = Mathf.Clamp01(value);
+                float c = Mathf.Clamp(value, minValue, 1f);
                 if (c == v) return;
                 v = c;
                 onValueChanged.Invoke(c);

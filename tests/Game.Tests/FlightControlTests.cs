@@ -106,10 +106,28 @@ public class FlightControlTests : SceneTest
         HUDControls hud = TGAircraftFacade.hudControls;
         hud.GetComponentInChildren<HUDThrottle>().slider.value = 0.8f;
         hud.GetComponentInChildren<HUDButtonAba>().onClick(); // the Control tab opens on the pedals
-        hud.GetComponentInChildren<HUDRudder>().GetComponentInChildren<Slider>().value = 0.3f;
-        Assert.Equal((0.8f, 0.3f), (TGAircraftFacade.getThrottle(), TGAircraftFacade.getRudderInput()));
+        hud.GetComponentInChildren<HUDRudder>().GetComponentInChildren<Slider>().value = -0.5f; // left rudder
+        Assert.Equal((0.8f, -0.5f), (TGAircraftFacade.getThrottle(), TGAircraftFacade.getRudderInput()));
         TGAircraftFacade.setMissionFailed();
         Assert.Equal((false, true), (hud.missionCompletePanel.activeSelf, hud.missionFailedPanel.activeSelf));
+    }
+
+    [Theory]
+    [InlineData("airbus_380_800", -0.2f, true)]
+    [InlineData("cessna_172", 0f, false)] // type 0: no reverse
+    public void TheLeversLowestIsTheAircraftsReverse(string prefab, float lowest, bool reverse)
+    {
+        TGAircraft a = Flight.Start(prefab: prefab);
+        Slider lever = TGAircraftFacade.hudControls.GetComponentInChildren<HUDThrottle>().slider;
+        lever.value = -1f; // at a standstill
+        Scenes.Run(0.5f);
+        Assert.Equal(lowest, TGAircraftFacade.getThrottle());
+        lever.value = 0.5f;
+        Scenes.Run(4f);
+        Assert.True(TGAircraftFacade.aircraftRigidBody.velocity.magnitude > 1f);
+        lever.value = -1f; // rolling
+        Scenes.Run(1f);
+        Assert.Equal((lowest, reverse), (TGAircraftFacade.getThrottle(), a.reverseManager.reverseSound.isPlaying));
     }
 
     [Theory]
