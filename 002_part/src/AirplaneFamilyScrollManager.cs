@@ -17,6 +17,11 @@ public class AirplaneFamilyScrollManager : MonoBehaviour
         Invoke("CheckFirstSelected", 0.5f);
     }
 
+    private void OnDestroy()
+    {
+        TGMenuItemButton.onMenuItemSelected -= OnMenuItemSelected;
+    }
+
     private void CheckFirstSelected()
     {
         TGMenuItemButton[] Buttons = GetComponentsInChildren<TGMenuItemButton>();

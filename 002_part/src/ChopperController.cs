@@ -409,11 +409,12 @@ public class ChopperController : MonoBehaviour
                         groundSmokeParticle.Stop();
 
                     }
+                    Landing = false;
                 }
             }
             else
             {
-                Landing = false;
+                Landing = Physics.Raycast(pos, transform.TransformDirection(-Vector3.up), out hit, 20, layerMaskNotCargo);
             }
         }
     }

@@ -27,15 +27,16 @@ public class FSStartEngineTutorial : MonoBehaviour
 
         btns = aba.GetComponentsInChildren<HUDButtonAba>();
 
-        // The first hint appears only after a ten second wait, but stage checks in Update run from
-        // the first frame.
+        // The first hint appears only after a ten second wait, unless its stage is already passed;
+        // stage checks in Update run from the first frame.
         StartCoroutine(StartDelay());
     }
 
     private IEnumerator StartDelay()
     {
         yield return new WaitForSeconds(10f);
-        Sequences[0].SetActive(true);
+        if (count == 0)
+            Sequences[0].SetActive(true);
     }
 
     /// <summary>
@@ -60,8 +61,8 @@ public class FSStartEngineTutorial : MonoBehaviour
     {
         if (count == 0)
         {
-            // The loop keeps running after a match, so two pressed matching buttons in one frame
-            // advance two stages.
+            // The first match advances the stage and ends the loop, so each stage passes once a
+            // frame.
             for (var i = 0; i < btns.Length; i++)
             {
                 if (btns[i].gameObject.name.IndexOf("Engine") >= 0 && btns[i].isButtonPressed)
@@ -70,6 +71,7 @@ public class FSStartEngineTutorial : MonoBehaviour
                     // actually opened.
                     savedindex = i;
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }
@@ -84,6 +86,7 @@ public class FSStartEngineTutorial : MonoBehaviour
                 if (btnSwitch[i].isOn)
                 {
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }
@@ -97,6 +100,7 @@ public class FSStartEngineTutorial : MonoBehaviour
                 if (engineStarter.rpms[i] >= 70)
                 {
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }
@@ -108,6 +112,7 @@ public class FSStartEngineTutorial : MonoBehaviour
                 {
                     savedindex = i;
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }

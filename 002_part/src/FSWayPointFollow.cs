@@ -117,6 +117,7 @@ public class FSWayPointFollow : MonoBehaviour
             if (Airplane && CurrentWaypoint > Waypoints.Count - 2)
             {
                 Speed = Speed - Time.deltaTime * 3; //3 = deacceleration force
+                SavedSpeed = Speed; // braking: no more speeding up
           
                 if (Speed <= 0)
                 {

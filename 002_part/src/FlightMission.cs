@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /* Content of a mission file:
  * --- MISSION --- 
@@ -132,12 +133,11 @@ public class FlightMission
 						string routeCity = route[i].Split(new char[]{'|'})[0];
 						string[] routePoint = route[i].Split(new char[]{'|'})[1].Split(new char[]{':'},StringSplitOptions.RemoveEmptyEntries);
 						// On waypoints, index and type both take the first field. Coordinates are
-						// parsed with the current culture, so a comma-decimal locale would misread
-						// them.
+						// written with a decimal point, whatever the device's culture.
 						points.Add(new FlightMissionPoint() {
 							index = Int32.Parse(routePoint[0]),
-							latitude = float.Parse(routePoint[1]),
-							longitude = float.Parse(routePoint[2]),
+							latitude = float.Parse(routePoint[1], CultureInfo.InvariantCulture),
+							longitude = float.Parse(routePoint[2], CultureInfo.InvariantCulture),
 							type = Int32.Parse(routePoint[0]),
 							city = routeCity
 						});
@@ -165,7 +165,7 @@ public class FlightMission
 				GAME_DISTANCE = GetLineValue(line);
 				// The cash reward is the game distance times cashMultiplier, formatted to two
 				// decimals. For example, 280278.72 becomes "280,278.72" in an en-US culture.
-				CASH_REWARD = (float.Parse(GAME_DISTANCE) * cashMultiplier).ToString("n2");
+				CASH_REWARD = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) * cashMultiplier).ToString("n2");
 
 				// The speed factor f stays 0 when no in-app product matches BUNDLE, which gives
 				// the slowest speed of 150.
@@ -196,7 +196,7 @@ public class FlightMission
 					
 			    // Distance in thousands divided by (150 + 50f), then scaled by 1.852. For example,
 			    // 280278.72 with f = 1 gives 280.28 / 200 * 1.852 ≈ 2.60.
-			    float flightTimeConversion = (float.Parse(GAME_DISTANCE) / 1000) / (150 + f * 50) * 1.852f;
+			    float flightTimeConversion = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000) / (150 + f * 50) * 1.852f;
 				TIME_REWARD = TGGameManager.GetFormattedTime(flightTimeConversion,false);
 
 

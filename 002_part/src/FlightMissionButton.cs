@@ -37,6 +37,7 @@ public class FlightMissionButton : MonoBehaviour {
 	public RawImage playerAvatar;
 
     RectTransform myRectTransform;
+    Coroutine expand;
 
 	// Use this for initialization
 	void Start () {
@@ -200,7 +201,7 @@ public class FlightMissionButton : MonoBehaviour {
 
 		// Coroutines cannot start on an inactive object, so the expand animation is skipped in
 		// that case.
-		if (gameObject.activeInHierarchy) StartCoroutine (ProcessExpand (toggle)); 
+		if (gameObject.activeInHierarchy) { if (expand != null) StopCoroutine (expand); expand = StartCoroutine (ProcessExpand (toggle)); }
 	}
 
 	public void ScrollToSelected () {

@@ -44,8 +44,8 @@ public class FlightMissionManager : MonoBehaviour
 		if (File.Exists(customMissionFileName)) {
 			
 			List<FlightMission> acustommissions = new List<FlightMission>();
-			// An exception while parsing skips Close, which leaves the file handle open.
-			StreamReader sr = new StreamReader(customMissionFileName);
+			// Disposed when the block ends, even when parsing throws.
+			using StreamReader sr = new StreamReader(customMissionFileName);
 			string missionString = string.Empty;
 			
 			while(sr.Peek() != -1) {

@@ -26,7 +26,7 @@ public class FlightMissionNewRoute : MonoBehaviour
 		//if there is no canvas yet, load it async on the background
 		if (canvasGps == null) {
 			// The coroutine runs on the back button, so it survives this object being disabled. A
-			// second click before loading finishes starts a second load.
+			// second click before loading finishes loads nothing more.
 			backButton.StartCoroutine(StartLoading(true));
 		} else {
 			gpsMissionsManager.helicopterSelected = helicopterSelected;
@@ -45,6 +45,7 @@ public class FlightMissionNewRoute : MonoBehaviour
 		loadingMessage.SetActive (true);
 		// Yields one frame so the loading message can draw before the blocking instantiate.
 		yield return null;
+		if (canvasGps != null) yield break; // an earlier click's load came first
 
 		canvasGps = Instantiate (Resources.Load<GameObject> ("CanvasGPS"), parent, false);
 		canvasGps.SetActive (true);

@@ -171,9 +171,9 @@ public class FlightMissionScrollManager : MonoBehaviour {
                     button.unlocked = unlocked == 1 ? true : false;
 
                     // Without a restore, the selection ends on the last unlocked mission whose
-                    // next flight is still locked.
+                    // next flight is still locked; with one, on that mission only if it is the saved one.
                     if ((unlocked == 1 && nextUnlocked == 0) || setActive) {
-                        if (!useLastSelectedMissionToggle)
+                        if (!useLastSelectedMissionToggle || button.myMission.FLIGHT_NUMBER == PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER"))
                             myToggle = button;
 
                         button.lockedImage.gameObject.SetActive(false);
@@ -187,8 +187,8 @@ public class FlightMissionScrollManager : MonoBehaviour {
                         button.lockedImage.gameObject.SetActive(false);
                         button.playImage.gameObject.SetActive(false);
                     } else {
-                        // Reached by unlocked missions that are not the frontier. Only here is the
-                        // saved selection restored.
+                        // Reached by unlocked missions that are not the frontier, where the saved
+                        // selection is restored too.
                         if (button.myMission.FLIGHT_NUMBER == PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER")) {
                             myToggle = button;
                         }

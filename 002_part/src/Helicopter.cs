@@ -38,13 +38,12 @@ public class Helicopter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This is the horizontal speed only, with the vertical velocity dropped. It returns the raw
-	/// rigidbody value, with no unit factor applied.
+	/// This is the horizontal speed only, with the vertical velocity dropped, in knots.
 	/// </summary>
 	public float GetAirspeedKnots()
 	{
 		if (chopper != null && chopper.myBody != null)
-			return (new Vector3(chopper.myBody.velocity.x, 0f, chopper.myBody.velocity.z).magnitude);
+			return (new Vector3(chopper.myBody.velocity.x, 0f, chopper.myBody.velocity.z).magnitude * ConversionsHelicopter.MeterPerSecondToKnots);
 		return (0);
 	}
 

@@ -94,9 +94,9 @@ public class LiveryScrollManager : MonoBehaviour {
 				selected = liveryToggle;
 			}
 
-			// The index is taken after parenting. Destroy only takes effect at frame end, so old
-			// children still count if the list was rebuilt this frame.
-			liveryToggle.Initialize (content.childCount - 1);
+			// The index is the place in this list: Destroy only takes effect at frame end, so old
+			// children still count in content if the list was rebuilt this frame.
+			liveryToggle.Initialize (i);
 		}
 
 	if (selected != null) SnapTo(selected.GetComponent<RectTransform>());

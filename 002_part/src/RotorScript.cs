@@ -67,6 +67,7 @@ public class RotorScript : MonoBehaviour {
             slow.enabled = true;
             fast.enabled = true;
             can = false;
+            CancelInvoke("piscar");
         }
 
     }

@@ -46,6 +46,7 @@ public class RotorScript2 : MonoBehaviour {
         {
             fast.enabled = true;
             can = false;
+            CancelInvoke("piscar");
         }
 
     }

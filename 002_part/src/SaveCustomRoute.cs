@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using TMPro;
@@ -296,7 +297,7 @@ public class SaveCustomRoute : MonoBehaviour
         }
 
         mission.REAL_DISTANCE = realDistance.ToString();
-        mission.GAME_DISTANCE = (gameDistance * 1000f).ToString(); // in metres, as FlightMission reads it
+        mission.GAME_DISTANCE = (gameDistance * 1000f).ToString(CultureInfo.InvariantCulture); // in metres, as FlightMission reads it
 
         // Custom missions always get a fixed flight hour.
         mission.FLIGHT_HOUR = "10:00";

@@ -9,10 +9,7 @@ using System.Xml.Serialization;
 public class TGAircraftBuilder : MonoBehaviour {
 	
 	public enum AircraftPadrao {Cessna, Fighter, Jato, WW2, Helicopter, RemoteControl};
-	/// <summary>
-	/// RotorHelicopter is set explicitly to 4, which is the same value as MotorHelice3.
-	/// </summary>
-	public enum EngineType {MotorHelice2, MotorHelice4, Turbina, TurbinaJato, MotorHelice3, RotorHelicopter = 4};
+	public enum EngineType {MotorHelice2, MotorHelice4, Turbina, TurbinaJato, MotorHelice3, RotorHelicopter};
 	public GameObject prefabAircraft;
 	public GameObject prefabHelicopter;
 	public GameObject prefabRC;

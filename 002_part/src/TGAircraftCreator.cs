@@ -157,9 +157,9 @@ public class TGAircraftCreator : MonoBehaviour
         shadowManager.shadowPivotForRaycast.SetParent(shadowManager.shadowTrasform.parent, true);
 
         RotatingWheels rotatingWheelsShadow;
-        // Wheel rotation is stripped from the first TGAircraft found in the scene, not from this
-        // object, and only from its direct children.
-        GameObject aircraftMain = FindObjectOfType<TGAircraft>().gameObject;
+        // Wheel rotation is stripped from the shadow copy, only from its direct children; the
+        // aircraft's own wheels keep turning.
+        GameObject aircraftMain = aircraft;
         int shadowChildCount = aircraftMain.transform.childCount;
         for (int i = 0; i < shadowChildCount; i++)
         {

@@ -75,7 +75,7 @@ public class TGAutoPilot : MonoBehaviour
 		if(toLeft<toRight) {
 			TGAircraftFacade.setAileronInput(factor);
 			
-			autoEulerAngles.z = (Mathf.Abs(autoEulerAngles.z - difUntilMaxAngle) < 2 * valueOfTurn) ? autoEulerAngles.z : (autoEulerAngles.z < -difUntilMaxAngle) ? autoEulerAngles.z + valueOfTurn : autoEulerAngles.z - valueOfTurn;
+			autoEulerAngles.z = (Mathf.Abs(autoEulerAngles.z + difUntilMaxAngle) < 2 * valueOfTurn) ? autoEulerAngles.z : (autoEulerAngles.z < -difUntilMaxAngle) ? autoEulerAngles.z + valueOfTurn : autoEulerAngles.z - valueOfTurn;
 			
 			direction = valueOfTurn;
 		}

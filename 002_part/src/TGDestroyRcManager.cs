@@ -145,7 +145,8 @@ public class TGDestroyRcManager : MonoBehaviour
                     rb.collisionDetectionMode = CollisionDetectionMode.ContinuousSpeculative;
                     pieces[i].parent = null;
                     
-                    teste.acelerar = false;
+                    if (teste != null)
+                        teste.acelerar = false;
                     GameObject p=TGStaticsAndTools.InstantiateAtZero(prefabParticleDust, pieces[i]);
                     p.transform.parent = null;
 

@@ -82,6 +82,7 @@ public class TGUfo : MonoBehaviour
                 if (light.x <= 0.1f)
                 {
                     lightFarol.localScale = Vector3.zero;
+                    vacaTransform.localScale = Vector3.zero;
                     executar = false;
                     mouseOrbit.alturaCamera = 0.25f;
                     mouseOrbit.target = oldTarget;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -71,7 +72,7 @@ public class TGUtils
             {
                 // The key word is removed and the rest is parsed, so "top 12.5" gives 12.5. A
                 // non-numeric remainder throws FormatException.
-                double value = Double.Parse(line.Replace("top", string.Empty).Trim());
+                double value = Double.Parse(line.Replace("top", string.Empty).Trim(), CultureInfo.InvariantCulture);
                 if (isCartesian)
                     topDegrees = value;
                 else
@@ -79,7 +80,7 @@ public class TGUtils
             }
             else if (line.StartsWith("left"))
             {
-                double value = Double.Parse(line.Replace("left", string.Empty).Trim());
+                double value = Double.Parse(line.Replace("left", string.Empty).Trim(), CultureInfo.InvariantCulture);
                 if (isCartesian)
                     leftDegrees = value;
                 else
@@ -87,7 +88,7 @@ public class TGUtils
             }
             else if (line.StartsWith("bottom"))
             {
-                double value = Double.Parse(line.Replace("bottom", string.Empty).Trim());
+                double value = Double.Parse(line.Replace("bottom", string.Empty).Trim(), CultureInfo.InvariantCulture);
                 if (isCartesian)
                     bottomDegrees = value;
                 else
@@ -95,7 +96,7 @@ public class TGUtils
             }
             else if (line.StartsWith("right"))
             {
-                double value = Double.Parse(line.Replace("right", string.Empty).Trim());
+                double value = Double.Parse(line.Replace("right", string.Empty).Trim(), CultureInfo.InvariantCulture);
                 if (isCartesian)
                     rightDegrees = value;
                 else

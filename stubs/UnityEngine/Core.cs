@@ -131,6 +131,7 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
+        public void StopCoroutine(Coroutine routine) { routine.Stop(); }
     }
 
     public sealed class GameObject : Object

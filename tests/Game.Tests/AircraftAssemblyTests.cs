@@ -102,11 +102,13 @@ public class AircraftAssemblyTests : SceneTest
     {
         GameObject shadowPrefab = StandInHost.Prefab(new GameObject("AircraftShadow")), a = null;
         Jet.Node("ShadowCamera", shadowPrefab.transform, typeof(Camera), typeof(ShadowManager));
+        Jet.Node("Wheel", shadowPrefab.transform, typeof(RotatingWheels));
         TGAircraftCreator c = null;
         StandInHost.RegisterScene("Hangar", () => // the aircraft builder's scene: the model, then install
         {
             Jet.Node("Sun", null).AddComponent<Light>().type = LightType.Directional;
             a = Object.Instantiate(Jet.Prefab());
+            Jet.Node("Wheel", a.transform, typeof(RotatingWheels));
             Object.DestroyImmediate(a.GetComponent<TGAutoPilot>());
             c = a.GetComponent<TGAircraftCreator>();
             (c.starter, c.engineOFf) = (new AudioClip { name = "starter" }, new AudioClip { name = "off" });
@@ -128,6 +130,8 @@ public class AircraftAssemblyTests : SceneTest
         Assert.Same(a.transform, shadow.transform.parent); // back on the aircraft after taking the shadow
         Assert.Equal(1.1f, c.shadow.transform.localScale.x, 3);
         Assert.True(c.opacity.activeSelf);
+        Assert.Equal((true, false), (a.transform.Find("Wheel").GetComponent<RotatingWheels>() != null, // the aircraft's wheel turns, the shadow's not
+            a.transform.Find("AircraftShadow(Clone)/Wheel").GetComponent<RotatingWheels>() != null));
         Assert.Empty(StandInHost.Exceptions);
     }
 

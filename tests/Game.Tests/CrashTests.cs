@@ -109,6 +109,21 @@ public class CrashTests : SceneTest
         Assert.True(rc.pieces[0].Find("Dust(Clone)") != null && StandInHost.Exceptions.Count == 0);
     }
 
+    // The player's flight holds no crash rig: a piece still comes off, with its dust.
+    [Fact]
+    public void WithoutTheCrashRigAPieceStillComesOff()
+    {
+        GameObject prefab = Rc();
+        prefab.GetComponent<TGAircraft>().startVelocity = new Vector3(0f, 0f, 15f);
+        Flight(prefab, new Vector3(0f, 20f, 0f));
+        Object.DestroyImmediate(Object.FindObjectOfType<TGCrashTest>().gameObject);
+        StandInHost.RunSeconds(1f);
+        Hit("WingLeft", 15f);
+        Assert.NotNull(TGAircraft.aircraft.GetComponentInChildren<TGDestroyRcManager>().pieces[1].GetComponent<Rigidbody>());
+        Assert.Single(Object.FindObjectsOfType<ParticleSystem>());
+        Assert.Empty(StandInHost.Exceptions);
+    }
+
     [Theory]
     [InlineData(null, "WingLeft", 0f, false)] // the first hit must have some speed
     [InlineData(null, "WingLeft", 0.5f, true)]

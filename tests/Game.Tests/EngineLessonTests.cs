@@ -13,8 +13,8 @@ public class EngineLessonTests : SceneTest
     string Hint => lesson == null ? "done" : string.Join(",", lesson.Sequences.Where(h => h.activeSelf).Select(h => h.name));
 
     // The engine-start lesson of the flight school: a mission holding the lesson's five hints, on the host's HUD (its
-    // Control tab opens on the rudder) whose tab bar gains an engine panel (a switch, the starter).
-    void Launch()
+    // Control tab opens on the rudder) whose tab bar gains an engine panel (its switches, the starter).
+    void Launch(int switches = 1)
     {
         GameObject m = StandInHost.Prefab(new GameObject("StartEngine"));
         m.AddComponent<FSMissionController>();
@@ -29,7 +29,8 @@ public class EngineLessonTests : SceneTest
             engine.SetActive(false);
             Node("Engine", tabs).AddComponent<HUDButtonAba>().gaveta = engine;
             engine.AddComponent<TGEngineStarter>();
-            Node("Switch", engine.transform).AddComponent<TGButtonSwitch>();
+            for (int i = 0; i < switches; i++)
+                Node("Switch", engine.transform).AddComponent<TGButtonSwitch>();
         });
         lesson = Object.FindObjectOfType<FSStartEngineTutorial>();
     }
@@ -77,5 +78,20 @@ public class EngineLessonTests : SceneTest
         Step("Hint3", 4f);
         Open("Engine");
         Step("Hint3");
+    }
+
+    // The panel opened before the first hint shows keeps it hidden; two switches on, or two engines past 70 rpm, in one
+    // frame pass one hint.
+    [Fact]
+    public void ActionsTogetherPassOneHint()
+    {
+        Launch(2);
+        Open("Engine");
+        Step("Hint1", 9.5f);
+        foreach (TGButtonSwitch s in Object.FindObjectsOfType<TGButtonSwitch>())
+            s.onClick();
+        Step("Hint2");
+        Step("Hint3", 4f);
+        Assert.Empty(StandInHost.Exceptions);
     }
 }

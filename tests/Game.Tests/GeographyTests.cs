@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -37,10 +38,12 @@ public class GeographyTests : SceneTest
         Assert.Equal(1, TGUtils.FindVerticeInList(new Vector3(104f, 0.005f, 0f), new List<Vector3>(vertices))); // now in world space
     }
 
-    // world/<city>/rawassets/<city>_position.bytes, the city being the scene's name before '_'; degrees until "meters".
+    // world/<city>/rawassets/<city>_position.bytes, the city being the scene's name before '_'; degrees until "meters";
+    // its dotted numbers read alike on a device writing decimal commas.
     [Fact]
     public void ReadsTheCityBoundsOfTheScene()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         string folder = Directory.CreateDirectory(Path.Combine(Application.dataPath, "world", "SaintMartin", "rawassets")).FullName;
         File.WriteAllText(Path.Combine(folder, "SaintMartin_position.bytes"), "Top 18.3\nleft -63.2\nbottom 17.8\nRight -62.7\nMeters\ntop 25287\nleft -25287\nbottom -25286\nright 25286\n");
         StandInHost.RegisterScene("SaintMartin_Night", () => { });

@@ -107,6 +107,7 @@ public class HelicopterTests : SceneTest
         Assert.Equal(10f, c.transform.eulerAngles.x, 0);
         Fly(2f);
         Assert.InRange(h.GetAirspeedKnots(), 5f, 100f);
+        Assert.Equal(new Vector2(c.myBody.velocity.x, c.myBody.velocity.z).magnitude * 1.94f, h.GetAirspeedKnots(), 3); // m/s to knots
 
         TGAircraftFacade.changeThrottle(0f); // the collective drops fast and it sinks back to the ground
         Fly(0.5f);

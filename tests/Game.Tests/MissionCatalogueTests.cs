@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -71,6 +72,16 @@ public class MissionCatalogueTests : MenuTest
         Assert.Equal("00h06m", missions[3].TIME_REWARD); // 18.4 km at 300 (very long)
         Assert.Equal(new[] { -1, 2, -2 }, missions[1].points.Select(p => p.index)); // a route's waypoint: its fix index
         Assert.Empty(StandInHost.Exceptions);
+    }
+
+    // A device writing decimal commas reads the file's dotted numbers alike and shows the cash its way.
+    [Fact]
+    public void TheNumbersReadTheSameWhereDecimalsTakeAComma()
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Menu(Mission("cezna172", "1", route: "TNCM|-1#SaintMartin|0:18.07:-63.08#TFFG|-2"));
+        FlightMission m = Object.FindObjectOfType<FlightMissionManager>().missions.Single();
+        Assert.Equal((18.07f, -63.08f, "9.260,80", "00h05m"), (m.points[1].latitude, m.points[1].longitude, m.CASH_REWARD, m.TIME_REWARD));
     }
 
     // The flight time: km over (150 + 50 f) by the family's distance class f (short 0.5 and very long 3 above), times 1.852.

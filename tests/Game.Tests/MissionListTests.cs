@@ -36,8 +36,8 @@ public class MissionListTests : MenuTest
         Assert.Equal(states, States(Family("cezna172")));
     }
 
-    // A route saved on the GPS screen asks the next rebuild (only) to restore the saved flight number; tapping the
-    // family shown keeps the list.
+    // A route saved on the GPS screen asks the next rebuild (only) to restore the saved flight number, the frontier's
+    // too; tapping the family shown keeps the list.
     [Fact]
     public void TheLastSelectionIsRestoredOnceAndTheSameFamilyKeepsItsList()
     {
@@ -48,6 +48,10 @@ public class MissionListTests : MenuTest
         list.useLastSelectedMissionToggle = true;
         list.ReloadAllMissionsOnScreen();
         Assert.Equal("ROUTE 08", Rows().Single(r => r.toggleButton.isOn).FLIGHT_NUMBER.text);
+        list.ReloadAllMissionsOnScreen();
+        Assert.Equal("FLIGHT 01", Rows().Single(r => r.toggleButton.isOn).FLIGHT_NUMBER.text);
+        PlayerPrefs.SetString("SELECTED_MISSION_FLIGHT_NUMBER", "1");
+        list.useLastSelectedMissionToggle = true;
         list.ReloadAllMissionsOnScreen();
         Assert.Equal("FLIGHT 01", Rows().Single(r => r.toggleButton.isOn).FLIGHT_NUMBER.text);
     }
