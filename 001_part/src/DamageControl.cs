@@ -6,6 +6,7 @@ public partial class DamageControl : UnityEngine.MonoBehaviour
 public Transform RightWing;
 public Transform LeftWing;
 public bool RwDestroyed;
+public bool LwDestroyed;
 public DamageControl () {}
 public virtual void Update ()
 {
@@ -19,7 +20,7 @@ public virtual void Update ()
 		}
 		if (LeftWing.GetComponent<Rigidbody>().GetComponent<HingeJoint>() == null)
 		{
-			RwDestroyed = true;
+			LwDestroyed = true;
 			LeftWing.parent = null;
 		}
 }
