@@ -26,18 +26,18 @@ public class AirplaneFamilyScrollManager : MonoBehaviour
     {
         TGMenuItemButton[] Buttons = GetComponentsInChildren<TGMenuItemButton>();
         TGMenuItemButton selectedButton = Buttons[0];
-        bool needSelect = false;
+        bool foundSelected = false;
         foreach(TGMenuItemButton b in Buttons)
         {
             if(b.selected == true)
             {
                 selectedButton = b;
-                needSelect = true;
+                foundSelected = true;
                 break;
             }
         }
 
-        if(needSelect == false)
+        if(foundSelected == false)
             selectedButton.selected = true;
     }
 
@@ -66,11 +66,11 @@ public class AirplaneFamilyScrollManager : MonoBehaviour
         Canvas.ForceUpdateCanvases();
 
         UnityEngine.UI.ScrollRect scroll_rect = target.parent.parent.parent.GetComponent<UnityEngine.UI.ScrollRect>();
-        RectTransform sr = target.parent.GetComponent<RectTransform>();
-        Vector2 off = scroll_rect.transform.InverseTransformPoint(sr.position) - scroll_rect.transform.InverseTransformPoint(target.position);
+        RectTransform content = target.parent.GetComponent<RectTransform>();
+        Vector2 off = scroll_rect.transform.InverseTransformPoint(content.position) - scroll_rect.transform.InverseTransformPoint(target.position);
 
         // Horizontal only: this aligns the target against the content, shifted by half the
         // content's diagonal size and a fixed 1920 units.
-        sr.anchoredPosition = new Vector2(off.x + sr.sizeDelta.magnitude / 2 - 1920.0f, sr.anchoredPosition.y);
+        content.anchoredPosition = new Vector2(off.x + content.sizeDelta.magnitude / 2 - 1920.0f, content.anchoredPosition.y);
     }
 }
