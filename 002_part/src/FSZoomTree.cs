@@ -17,10 +17,10 @@ public class FSZoomTree : MonoBehaviour
 
     public float perspectiveZoomSpeed = 0.05f;
     public float scale = 0.5f;
-    float minDistance = 0.17f;
+    float minScale = 0.17f;
     bool enablezoom = true;
     private bool OpenedCity;
-    private RectTransform myTransform;
+    private RectTransform scrollTransform;
     private RectTransform canvasTransform;
     private Vector2 TouchPos = Vector2.zero;
     public ScrollRect Scroll;
@@ -31,7 +31,7 @@ public class FSZoomTree : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        myTransform = Scroll.GetComponent<RectTransform>();
+        scrollTransform = Scroll.GetComponent<RectTransform>();
         canvasTransform = Scroll.transform.parent.GetComponent<RectTransform>();
 
         FadeImg.enabled = true;
@@ -88,9 +88,9 @@ public class FSZoomTree : MonoBehaviour
 
                     // Range is 0.17 to 1.0, or up to 15 while a city is open.
                     if (!OpenedCity)
-                        scale = Mathf.Clamp(scale, minDistance, worldMapMaxZoom);
+                        scale = Mathf.Clamp(scale, minScale, worldMapMaxZoom);
                     else
-                        scale = Mathf.Clamp(scale, minDistance, 15);
+                        scale = Mathf.Clamp(scale, minScale, 15);
 
                     changed = true;
                     // Scrolling and the slider are turned off during a pinch so they don't fight
@@ -139,26 +139,26 @@ public class FSZoomTree : MonoBehaviour
         }
 
         // Content size in canvas units at scale 1.
-        float tempValue = 8392.868f;
+        float contentSize = 8392.868f;
 
         // Offset of the touch from the viewport centre and current content position, in screen
         // pixels.
-        float moveX = touchpos.x - (Screen.width - Mathf.Abs(myTransform.offsetMax.x) * canvasTransform.localScale.x) / 2 - (Mathf.Abs(myTransform.offsetMin.x) * canvasTransform.localScale.x) - (Content.anchoredPosition.x * canvasTransform.localScale.x);
-        float moveY = touchpos.y - (Screen.height - Mathf.Abs(myTransform.offsetMax.y) * canvasTransform.localScale.y) / 2 - (Mathf.Abs(myTransform.offsetMin.y) * canvasTransform.localScale.y) - (Content.anchoredPosition.y * canvasTransform.localScale.y);
+        float moveX = touchpos.x - (Screen.width - Mathf.Abs(scrollTransform.offsetMax.x) * canvasTransform.localScale.x) / 2 - (Mathf.Abs(scrollTransform.offsetMin.x) * canvasTransform.localScale.x) - (Content.anchoredPosition.x * canvasTransform.localScale.x);
+        float moveY = touchpos.y - (Screen.height - Mathf.Abs(scrollTransform.offsetMax.y) * canvasTransform.localScale.y) / 2 - (Mathf.Abs(scrollTransform.offsetMin.y) * canvasTransform.localScale.y) - (Content.anchoredPosition.y * canvasTransform.localScale.y);
 
-        float sizeX = tempValue * Content.localScale.x * canvasTransform.localScale.x;
-        float sizeY = tempValue * Content.localScale.y * canvasTransform.localScale.y;
+        float sizeX = contentSize * Content.localScale.x * canvasTransform.localScale.x;
+        float sizeY = contentSize * Content.localScale.y * canvasTransform.localScale.y;
 
-        float moveX2 = moveX / sizeX * tempValue * Content.localScale.x;
-        float moveY2 = moveY / sizeY * tempValue * Content.localScale.y;
+        float moveX2 = moveX / sizeX * contentSize * Content.localScale.x;
+        float moveY2 = moveY / sizeY * contentSize * Content.localScale.y;
 
         Content.localScale = new Vector2(scale, scale);
         // Largest pan in each direction so the scaled content still covers the viewport; a
         // negative value, when content is smaller, makes the clamp use the sign-swapped bounds.
-        maxValueX = (tempValue * scale - (canvasTransform.sizeDelta.x - (Mathf.Abs(myTransform.offsetMin.x) + Mathf.Abs(myTransform.offsetMax.x)))) / 2;
-        maxValueY = (tempValue * scale - (canvasTransform.sizeDelta.y - (Mathf.Abs(myTransform.offsetMin.y) + Mathf.Abs(myTransform.offsetMax.y)))) / 2;
+        maxValueX = (contentSize * scale - (canvasTransform.sizeDelta.x - (Mathf.Abs(scrollTransform.offsetMin.x) + Mathf.Abs(scrollTransform.offsetMax.x)))) / 2;
+        maxValueY = (contentSize * scale - (canvasTransform.sizeDelta.y - (Mathf.Abs(scrollTransform.offsetMin.y) + Mathf.Abs(scrollTransform.offsetMax.y)))) / 2;
 
-        Content.anchoredPosition = new Vector2(Mathf.Clamp(Content.anchoredPosition.x - ((moveX / sizeX * tempValue * Content.localScale.x) - moveX2), -maxValueX, maxValueX), Mathf.Clamp(Content.anchoredPosition.y - ((moveY / sizeY * tempValue * Content.localScale.y) - moveY2), -maxValueY, maxValueY));
+        Content.anchoredPosition = new Vector2(Mathf.Clamp(Content.anchoredPosition.x - ((moveX / sizeX * contentSize * Content.localScale.x) - moveX2), -maxValueX, maxValueX), Mathf.Clamp(Content.anchoredPosition.y - ((moveY / sizeY * contentSize * Content.localScale.y) - moveY2), -maxValueY, maxValueY));
 
         return touchpos;
     }
