@@ -98,7 +98,7 @@ public class FlapManager : MonoBehaviour
                 // Only one detent moves at a time; pararFlap clears this lock when the move ends.
                 blocked = true;
 
-                int tempFlap = flap;
+                int fromFlap = flap;
 
                 if (flapState == FLAP_UP)
                 {
@@ -119,7 +119,7 @@ public class FlapManager : MonoBehaviour
 
                 // The end detents snap to exactly 0 or 1, which keeps error from building up at
                 // the limits.
-                animAirplane[animationName].normalizedTime = tempFlap == 0 ? 0 : tempFlap == (qtde - 1) ? 1 : time;
+                animAirplane[animationName].normalizedTime = fromFlap == 0 ? 0 : fromFlap == (qtde - 1) ? 1 : time;
 
                 if (flapState == FLAP_UP)
                 {
