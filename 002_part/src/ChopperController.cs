@@ -363,24 +363,24 @@ public class ChopperController : MonoBehaviour
 
                 // Quality levels 2–3 spawn smoke on 1 in 4 ticks, higher levels on 1 in 2; levels
                 // 0–1 never spawn it.
-                int percent = (QualitySettings.GetQualityLevel() ==3  || QualitySettings.GetQualityLevel() == 2) ? 4 : 2;
+                int spawnOneIn = (QualitySettings.GetQualityLevel() ==3  || QualitySettings.GetQualityLevel() == 2) ? 4 : 2;
 
 
                 if (Physics.Raycast(pos, transform.TransformDirection(-Vector3.up), out hit, 20, layerMaskNotCargo))
                 {
 
-                    if ((GroundSmoke != null) && (Random.Range(0, percent) == 0))
+                    if ((GroundSmoke != null) && (Random.Range(0, spawnOneIn) == 0))
                     {
                         // Throttle is floored at 0.1 so idle still raises some dust.
-                        float tempMotor = motorInput <= 0.1f ? 0.1f : motorInput;
-                        float lower = 20 * tempMotor;
-                        float higher = 40 * tempMotor;
+                        float smokeThrottle = motorInput <= 0.1f ? 0.1f : motorInput;
+                        float lower = 20 * smokeThrottle;
+                        float higher = 40 * smokeThrottle;
 
                         if (groundSmokeParticle == null)
                         {
-                            GameObject tempSmoke = (GameObject)Instantiate(GroundSmoke, hit.point, GroundSmoke.transform.rotation);
+                            GameObject smokeObject = (GameObject)Instantiate(GroundSmoke, hit.point, GroundSmoke.transform.rotation);
 
-                            groundSmokeParticle = tempSmoke.GetComponent<ParticleSystem>();
+                            groundSmokeParticle = smokeObject.GetComponent<ParticleSystem>();
                         }
 
                         if (!groundSmokeParticle.isPlaying)
@@ -393,7 +393,7 @@ public class ChopperController : MonoBehaviour
                         float distance = 20 - Vector3.Distance(pos, hit.point);
 
                         var tempMain = groundSmokeParticle.main;
-                        tempMain.startSize =tempMotor * Random.Range(3, 5);
+                        tempMain.startSize =smokeThrottle * Random.Range(3, 5);
                         tempMain.startSpeed = distance/2;
 
                         groundSmokeParticle.SetEmissionRate(Random.Range(lower, higher));
