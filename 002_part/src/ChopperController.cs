@@ -378,7 +378,7 @@ public class ChopperController : MonoBehaviour
 
                         if (groundSmokeParticle == null)
                         {
-                            GameObject smokeObject = (GameObject)Instantiate(GroundSmoke, hit.point, GroundSmoke.transform.rotation);
+                            GameObject smokeObject = Instantiate(GroundSmoke, hit.point, GroundSmoke.transform.rotation);
 
                             groundSmokeParticle = smokeObject.GetComponent<ParticleSystem>();
                         }

@@ -197,7 +197,7 @@ public class FSWayPointFollow : MonoBehaviour
             // is parented with SetParent(transform, false).
             var myRandomPos = transform.position;
             myRandomPos = new Vector3(Random.Range(-70f, 70f), Random.Range(-50f, 50f), Random.Range(-100f, 100f));
-            var newExpl = Instantiate(Explosion, myRandomPos, Quaternion.identity) as GameObject;
+            var newExpl = Instantiate(Explosion, myRandomPos, Quaternion.identity);
             newExpl.transform.SetParent(transform, false);
             var particles = newExpl.GetComponentsInChildren<ParticleSystem>();
             for (var p=0;p<particles.Length;p++)
