@@ -176,8 +176,8 @@ public class ChopperController : MonoBehaviour
         timeToPropeller =  timeToPropeller * Time.deltaTime * 200;
         
 
-        // Spin-up moves at the full step, spin-down at a tenth of it; line 825 snaps to the target
-        // once within two steps.
+        // Spin-up moves at the full step, spin-down at a tenth of it; the next line snaps to the
+        // target once within two steps.
         PropellerRPM = PropellerRPM < PropellerRPMNext ? PropellerRPM + timeToPropeller : PropellerRPM - (timeToPropeller / 10);
         PropellerRPM = Mathf.Abs(PropellerRPM - PropellerRPMNext) < timeToPropeller * 2 ? PropellerRPMNext : PropellerRPM;
 
