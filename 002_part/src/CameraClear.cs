@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The outside view shows the full exterior model and hides the cockpit meshes and the low cabin.
+/// The clear view hides the whole aircraft: exterior and cockpit meshes, pilot and low cabin.
+/// Leaving it shows the exterior again.
 /// </summary>
 public class CameraClear : AircraftCamera {
 	private float nearBKP = -1f;
