@@ -113,7 +113,7 @@ public class FSTriggerController : TGAircraftDependency
 
                         // The camera is detached and its manager disabled so the end shot stays
                         // fixed while the plane keeps moving.
-                        TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex(2, false);
+                        TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex((int)TGAircraftFacade.Cameras.orbit, false);
 
                         myCam.SetParent(null, true);
                         TGAircraft.aircraft.cameraManager.gameObject.SetActive(false);
@@ -139,7 +139,7 @@ public class FSTriggerController : TGAircraftDependency
             {
                 var myCam = TGAircraft.aircraft.cameraManager.mainCamera.transform;
 
-                TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex(2, false);
+                TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex((int)TGAircraftFacade.Cameras.orbit, false);
 
                 // Trims the elevator so the plane keeps flying without input after the sphere
                 // ending.
