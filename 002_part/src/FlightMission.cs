@@ -167,9 +167,9 @@ public class FlightMission
 				// decimals. For example, 280278.72 becomes "280,278.72" in an en-US culture.
 				CASH_REWARD = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) * cashMultiplier).ToString("n2");
 
-				// The speed factor f stays 0 when no in-app product matches BUNDLE, which gives
+				// The speed factor stays 0 when no in-app product matches BUNDLE, which gives
 				// the slowest speed of 150.
-				float f = 0;
+				float speedFactor = 0;
 				for (int a = 0; a < TGInApps.INAPPS.Length; a++)
 			    {
 					if (TGInApps.INAPPS[a].bundle == BUNDLE)
@@ -178,25 +178,25 @@ public class FlightMission
 						switch (TGInApps.INAPPS[a].customData.maxdistance)
 					    {
 					        case TGInAppsCustomData.MaxDistanceEnum.short_distance:
-					            f = 0.5f;
+					            speedFactor = 0.5f;
 					            break;
 					        case TGInAppsCustomData.MaxDistanceEnum.medium_distance:
-					            f = 1.0f;
+					            speedFactor = 1.0f;
 					            break;
 					        case TGInAppsCustomData.MaxDistanceEnum.long_distance:
-					            f = 2.0f;
+					            speedFactor = 2.0f;
 					            break;
 					        case TGInAppsCustomData.MaxDistanceEnum.very_long_distance:
-					            f = 3.0f;
+					            speedFactor = 3.0f;
 					            break;
 					    }
 					    break;
 					}
 				}
 					
-			    // Distance in thousands divided by (150 + 50f), then scaled by 1.852. For example,
-			    // 280278.72 with f = 1 gives 280.28 / 200 * 1.852 ≈ 2.60.
-			    float flightTimeConversion = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000) / (150 + f * 50) * 1.852f;
+			    // Distance in thousands divided by (150 + 50 * speedFactor), then scaled by 1.852. For example,
+			    // 280278.72 with speedFactor = 1 gives 280.28 / 200 * 1.852 ≈ 2.60.
+			    float flightTimeConversion = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000) / (150 + speedFactor * 50) * 1.852f;
 				TIME_REWARD = TGGameManager.GetFormattedTime(flightTimeConversion,false);
 
 
