@@ -109,12 +109,12 @@ public class FlightMissionButton : MonoBehaviour {
 				// and ampm -1. Hour 12 stays 12 with ampm 1.
 				string[] flightHourSplit = flightHour.Split(':');
 				int hour = Int32.Parse(flightHourSplit[0]);
-				int minu = Int32.Parse(flightHourSplit[1]);
+				int minute = Int32.Parse(flightHourSplit[1]);
 				int ampm = (hour > 12 ? -1 : 1);
 				hour = (hour > 12 ? hour - 12: hour);
 
 				PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "HOUR", hour);
-				PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "MINUTE", minu);
+				PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "MINUTE", minute);
 				PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "AMPM", ampm);
 
 				HUDWeatherChange.weatherChange.updateWeather();
