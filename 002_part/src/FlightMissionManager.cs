@@ -43,7 +43,7 @@ public class FlightMissionManager : MonoBehaviour
 		
 		if (File.Exists(customMissionFileName)) {
 			
-			List<FlightMission> acustommissions = new List<FlightMission>();
+			List<FlightMission> customMissions = new List<FlightMission>();
 			// Disposed when the block ends, even when parsing throws.
 			using StreamReader sr = new StreamReader(customMissionFileName);
 			string missionString = string.Empty;
@@ -52,7 +52,7 @@ public class FlightMissionManager : MonoBehaviour
 				string currLine = sr.ReadLine ();
 				if (currLine.Contains("--- MISSION ---")) {
 					if (missionString.Trim () != string.Empty) {
-						acustommissions.Add(new FlightMission(missionString, FlightMission.MissionTypes.Custom));
+						customMissions.Add(new FlightMission(missionString, FlightMission.MissionTypes.Custom));
 						missionString = string.Empty;
 					}					
 				}
@@ -65,12 +65,12 @@ public class FlightMissionManager : MonoBehaviour
 			
 			sr.Close();
 			if (missionString.Trim () != string.Empty) {
-				acustommissions.Add(new FlightMission(missionString, FlightMission.MissionTypes.Custom));
+				customMissions.Add(new FlightMission(missionString, FlightMission.MissionTypes.Custom));
 			}
 			
 			// Custom missions go before the built-in ones, in file order. This needs Start to have
 			// run ParseMissionsFile first, so the list exists.
-			missions.InsertRange(0, acustommissions);
+			missions.InsertRange(0, customMissions);
 			
 		}
 		
