@@ -84,7 +84,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
 
 
     private void UpdateContents(string bundle) {
-        FlightMissionButton myToggle = null;
+        FlightMissionButton buttonToSelect = null;
 
         // While true, the next button built takes the selection. It starts true only when no saved
         // selection is being restored.
@@ -174,7 +174,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
                     // next flight is still locked; with one, on that mission only if it is the saved one.
                     if ((unlocked == 1 && nextUnlocked == 0) || setActive) {
                         if (!useLastSelectedMissionToggle || button.myMission.FLIGHT_NUMBER == PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER"))
-                            myToggle = button;
+                            buttonToSelect = button;
 
                         button.lockedImage.gameObject.SetActive(false);
                         button.playImage.gameObject.SetActive(false);
@@ -190,7 +190,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
                         // Reached by unlocked missions that are not the frontier, where the saved
                         // selection is restored too.
                         if (button.myMission.FLIGHT_NUMBER == PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER")) {
-                            myToggle = button;
+                            buttonToSelect = button;
                         }
                     }
                 } else { // For PLayer missions
@@ -202,7 +202,7 @@ public class FlightMissionScrollManager : MonoBehaviour {
                     button.playerAvatar.texture = TGTools.Social.GetUserAvatar();
                     if (useLastSelectedMissionToggle || setActive) {
                         if (button.myMission.FLIGHT_NUMBER == PlayerPrefs.GetString("SELECTED_MISSION_FLIGHT_NUMBER") || setActive) {
-                            myToggle = button;
+                            buttonToSelect = button;
                         }
                         setActive = false;
                     }
@@ -214,10 +214,10 @@ public class FlightMissionScrollManager : MonoBehaviour {
         }
         // The restore request applies to one rebuild only.
         useLastSelectedMissionToggle = false;
-        if (myToggle != null) {
+        if (buttonToSelect != null) {
             // Because the toggle is in the group, turning it on switches the others off.
-            myToggle.GetComponent<Toggle>().isOn = true;
-            myToggle.ScrollToSelected();
+            buttonToSelect.GetComponent<Toggle>().isOn = true;
+            buttonToSelect.ScrollToSelected();
         }
 
     }
