@@ -21,13 +21,13 @@ public class HUDFadeOut : MonoBehaviour
             group = GetComponent<CanvasGroup>();
     }
 
-    public static void fadeOut(bool b)
+    public static void fadeOut(bool fadingOut)
     {
         if (instance == null)
             instance = FindObjectOfType<HUDFadeOut>();
         if (instance == null)
             return;
-        instance.fadingOut = b;
+        instance.fadingOut = fadingOut;
         instance.gameObject.SetActive(true);
     }
 
