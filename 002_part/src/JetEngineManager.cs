@@ -10,7 +10,7 @@ public class JetEngineManager : TGAircraftDependency {
     private float minSpeed = 1f;
     private float maxSpeed = 3f;
 
-    private float constantValue = 1.3f;
+    private float emissionSize = 1.3f;
 
     void Start(){
 
@@ -24,7 +24,7 @@ public class JetEngineManager : TGAircraftDependency {
 
 
         if (TGAircraft.aircraft.name.IndexOf("spaceshuttle") >= 0 ) {
-			constantValue = 3.5f;
+			emissionSize = 3.5f;
 		}
 
     }
@@ -39,10 +39,10 @@ public class JetEngineManager : TGAircraftDependency {
     }
     void updateJetEngine(){
 
-        float tempThrottle = TGStaticsAndTools.clamp(TGAircraftFacade.getThrottle(),0,1);
+        float throttle = TGStaticsAndTools.clamp(TGAircraftFacade.getThrottle(),0,1);
 
         // Target speed maps throttle 0..1 onto 1..3, e.g. throttle 0.5 gives 1 + 0.5 * 2 = 2.
-        speedHasToBe = minSpeed+(tempThrottle*(maxSpeed-minSpeed));
+        speedHasToBe = minSpeed+(throttle*(maxSpeed-minSpeed));
 
         // Speed steps 0.05 per 0.1 s tick toward the target, so it settles into a ±0.05
         // oscillation around it rather than stopping exactly.
@@ -53,7 +53,7 @@ public class JetEngineManager : TGAircraftDependency {
         ParticleSystem.MinMaxCurve startSpeed = jetEngineMain.startSpeed;
 
         // Below 10% throttle the emission size is zeroed, so idle engines show no exhaust.
-        emiter.SetEmissionSize(tempThrottle > 0.1f ? constantValue : 0f);
+        emiter.SetEmissionSize(throttle > 0.1f ? emissionSize : 0f);
         startSpeed.constant = speed;
         jetEngineMain.startSpeed = startSpeed;
 
