@@ -7,9 +7,9 @@ public class JoystickManche : MonoBehaviour
 {
     public GameObject joystick;
 
-    public void setJoystickOnScreen(bool b)
+    public void setJoystickOnScreen(bool visible)
     {
         if (joystick != null)
-            joystick.SetActive(b);
+            joystick.SetActive(visible);
     }
 }
