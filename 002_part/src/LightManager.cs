@@ -18,8 +18,8 @@ public class LightManager : MonoBehaviour {
 
         if (isFarol)
         {
-            Light temp = gameObject.GetComponentInChildren<Light>();
-            temp.gameObject.transform.parent = gameObject.transform.parent;
+            Light farolLight = gameObject.GetComponentInChildren<Light>();
+            farolLight.gameObject.transform.parent = gameObject.transform.parent;
 
         }
 
@@ -61,10 +61,10 @@ public class LightManager : MonoBehaviour {
         // tick.
         if (cameraTransform == null)
         {
-            TGGameCamera tempCamera = FindObjectOfType<TGGameCamera>();
-            if (tempCamera != null)
+            TGGameCamera gameCamera = FindObjectOfType<TGGameCamera>();
+            if (gameCamera != null)
             {
-                cameraTransform = tempCamera.gameObject.transform;
+                cameraTransform = gameCamera.gameObject.transform;
             }
             return;
         }
@@ -79,7 +79,7 @@ public class LightManager : MonoBehaviour {
         aircraftSize = size;
         // Aircraft larger than 15 get flares at double scale.
         isBigFlare = size > 15;
-        float value = 2;
-        transform.localScale = new Vector3(isBigFlare ? value : 1, isBigFlare ? value : 1, isBigFlare ? value : 1);
+        float bigFlareScale = 2;
+        transform.localScale = new Vector3(isBigFlare ? bigFlareScale : 1, isBigFlare ? bigFlareScale : 1, isBigFlare ? bigFlareScale : 1);
     }
 }
