@@ -110,17 +110,17 @@ public class LiveryScrollManager : MonoBehaviour {
 		// This assumes the button sits three levels below the ScrollRect (content, viewport,
 		// scroll view).
 		ScrollRect scroll = target.parent.parent.parent.GetComponent<ScrollRect>();
-		RectTransform myRect = target.parent.GetComponent<RectTransform>();
+		RectTransform contentRect = target.parent.GetComponent<RectTransform>();
 
 		// Item is here        
-Vector2 itempos = (Vector2)scroll.transform.InverseTransformPoint(myRect.position);
+Vector2 itempos = (Vector2)scroll.transform.InverseTransformPoint(contentRect.position);
 		// But must be here    
 Vector2 targetpos = (Vector2)scroll.transform.InverseTransformPoint(target.position);
 		// So it must move this distance (Difference) 
 Vector2 diff = itempos - targetpos;
 		// Then move content back by that distance, so item will be in the desired position.    
 
-		myRect.anchoredPosition = new Vector2(diff.x + (myRect.sizeDelta.magnitude / 2) - 310, myRect.anchoredPosition.y);
+		contentRect.anchoredPosition = new Vector2(diff.x + (contentRect.sizeDelta.magnitude / 2) - 310, contentRect.anchoredPosition.y);
 	}
 
   void ClearContents() {
