@@ -14,9 +14,9 @@ public class RoadSmokeManager : MonoBehaviour {
 		myY = transform.position.y;
 		trailRender = GetComponent<TrailRenderer>();
 		trailRender.startWidth = TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.Jato ? 1f : 0.25f;
-		float tempVolume = TGAircraft.aircraft.magnitudeRigidbody;
+		float rigidbodyMagnitude = TGAircraft.aircraft.magnitudeRigidbody;
 		// Volume follows the rigidbody magnitude, capped at 1.
-		audioSource.volume = tempVolume >= 1 ? 1 : tempVolume;
+		audioSource.volume = rigidbodyMagnitude >= 1 ? 1 : rigidbodyMagnitude;
 		// Random.Range(int, int) excludes the max, so pitch is one of 0.8, 0.9, 1.0 or 1.1.
 		audioSource.pitch = 0.8f + (Random.Range(0,4)/10f);
 	}
