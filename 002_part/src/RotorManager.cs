@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RotorManager : MonoBehaviour {
 
-    RotorScript[] lst;
+    RotorScript[] rotors;
     ChopperController chopper;
 
     public GameObject mainRotorCenter;
@@ -12,7 +12,7 @@ public class RotorManager : MonoBehaviour {
 	void Start () {
 
 
-        lst = GetComponentsInChildren<RotorScript>();
+        rotors = GetComponentsInChildren<RotorScript>();
 
         chopper = transform.parent.GetComponent<ChopperController>();
 
@@ -47,29 +47,29 @@ public class RotorManager : MonoBehaviour {
         string propName = RotorScript.propertyName;
 
         // Each rotor needs at least two materials on both renderers.
-        for (int i = 0; i < lst.Length; i++)
+        for (int i = 0; i < rotors.Length; i++)
         {
-            Color col = lst[i].fast.materials[0].GetColor(propName);
-            Color col2 = lst[i].fast.materials[1].GetColor(propName);
+            Color col = rotors[i].fast.materials[0].GetColor(propName);
+            Color col2 = rotors[i].fast.materials[1].GetColor(propName);
 
             // Equals rpm / 200, e.g. 100 rpm gives 0.5 fast alpha and Lerp(1, 0, 1) = 0 slow
             // alpha; from 100 rpm on the slow mesh stays fully hidden.
-            float val = (rpm * 2.55f ) / 255f / 2f;
+            float fastAlpha = (rpm * 2.55f ) / 255f / 2f;
 
-            col.a = val;
+            col.a = fastAlpha;
             col2.a = col.a;
 
-            lst[i].fast.materials[0].SetColor(propName, col);
-            lst[i].fast.materials[1].SetColor(propName, col2);
+            rotors[i].fast.materials[0].SetColor(propName, col);
+            rotors[i].fast.materials[1].SetColor(propName, col2);
 
-             col = lst[i].slow.materials[0].GetColor(propName);
-             col2 = lst[i].slow.materials[1].GetColor(propName);
+             col = rotors[i].slow.materials[0].GetColor(propName);
+             col2 = rotors[i].slow.materials[1].GetColor(propName);
 
-             col.a = Mathf.Lerp(1, 0, val*2);
+             col.a = Mathf.Lerp(1, 0, fastAlpha*2);
              col2.a = col.a;
 
-            lst[i].slow.materials[0].SetColor(propName, col);
-            lst[i].slow.materials[1].SetColor(propName, col2);
+            rotors[i].slow.materials[0].SetColor(propName, col);
+            rotors[i].slow.materials[1].SetColor(propName, col2);
 
         }
 	}
