@@ -161,7 +161,7 @@ public class SaveCustomRoute : MonoBehaviour
         int maxIndex = int.MinValue;
         int maxFlightNumber = int.MinValue;
 
-        int tempNumber;
+        int flightNumber;
         for (int i = 0; i < manager.missions.Count; i++)
         {
             if (manager.missions[i].MISSION_INDEX > maxIndex)
@@ -169,9 +169,9 @@ public class SaveCustomRoute : MonoBehaviour
 
             // Every mission's flight number must parse as an int or this throws; with an empty
             // list both maxima stay at int.MinValue.
-            tempNumber = int.Parse(manager.missions[i].FLIGHT_NUMBER);
-            if (tempNumber > maxFlightNumber)
-                maxFlightNumber = tempNumber;
+            flightNumber = int.Parse(manager.missions[i].FLIGHT_NUMBER);
+            if (flightNumber > maxFlightNumber)
+                maxFlightNumber = flightNumber;
         }
 
         // Example: existing flight numbers 12 and 40 give a new flight number of 41.
@@ -238,23 +238,23 @@ public class SaveCustomRoute : MonoBehaviour
                     gameDistance += TGGameManager.DistanceTo(routeParts[i].fixInfo.latitude, routeParts[i].fixInfo.longitude, routeParts[i - 1].fixInfo.latitude, routeParts[i - 1].fixInfo.longitude, 'K');
                 else
                 {
-                    Vector3 lattop1;
-                    Vector3 leftleft1;
+                    Vector3 exitPoint;
+                    Vector3 entryPoint;
 
                     // Intersects the leg, in longitude/latitude on the x/z plane, with the four
                     // edges of the previous city's box to find where the leg leaves it.
                     if (!TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].topDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].bottomDegrees), 
-                        out lattop1, 0.1f)
+                        out exitPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].topDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].topDegrees), 
-                        out lattop1, 0.1f)
+                        out exitPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].bottomDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].topDegrees), 
-                        out lattop1, 0.1f)
+                        out exitPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].bottomDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i - 1].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i - 1].city].bottomDegrees), 
-                        out lattop1, 0.1f))
+                        out exitPoint, 0.1f))
                     {
                         Debug.LogError("Não cruzou");
                     }
@@ -263,25 +263,25 @@ public class SaveCustomRoute : MonoBehaviour
                     // city's box to find where the leg enters it.
                     if (!TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].topDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].bottomDegrees), 
-                        out leftleft1, 0.1f)
+                        out entryPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].bottomDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].bottomDegrees), 
-                        out leftleft1, 0.1f)
+                        out entryPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].topDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i].city].leftDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].topDegrees), 
-                        out leftleft1, 0.1f)
+                        out entryPoint, 0.1f)
                     && !TGMath.CheckSegmentsCrossnew(new Vector3(routeParts[i].fixInfo.longitude, 0f, routeParts[i].fixInfo.latitude), new Vector3(routeParts[i - 1].fixInfo.longitude, 0f, routeParts[i - 1].fixInfo.latitude), 
                         new Vector3(TGGameManager.cityPositions[routeParts[i].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].bottomDegrees), new Vector3(TGGameManager.cityPositions[routeParts[i].city].rightDegrees, 0f, TGGameManager.cityPositions[routeParts[i].city].topDegrees), 
-                        out leftleft1, 0.1f))
+                        out entryPoint, 0.1f))
                     {
                         Debug.LogError("Não cruzou");
                     }
 
                     // The in-city distances are added only when both crossing points are non-zero.
-                    if (lattop1 != Vector3.zero && leftleft1 != Vector3.zero)
+                    if (exitPoint != Vector3.zero && entryPoint != Vector3.zero)
                     {
-                        gameDistance += TGGameManager.DistanceTo(routeParts[i - 1].fixInfo.latitude, routeParts[i - 1].fixInfo.longitude, lattop1.z, lattop1.x, 'K');
-                        gameDistance += TGGameManager.DistanceTo(routeParts[i].fixInfo.latitude, routeParts[i].fixInfo.longitude, leftleft1.z, leftleft1.x, 'K');
+                        gameDistance += TGGameManager.DistanceTo(routeParts[i - 1].fixInfo.latitude, routeParts[i - 1].fixInfo.longitude, exitPoint.z, exitPoint.x, 'K');
+                        gameDistance += TGGameManager.DistanceTo(routeParts[i].fixInfo.latitude, routeParts[i].fixInfo.longitude, entryPoint.z, entryPoint.x, 'K');
                     }
                 }   
             }
@@ -338,7 +338,7 @@ public class SaveCustomRoute : MonoBehaviour
 
         // Ties on delta go to the later runway, except that between two runways with the same
         // number the one closer to the next point wins.
-        float sudDelta = float.MaxValue;
+        float smallestDelta = float.MaxValue;
 
         GPSAirportInfo airportInfo = missionsManager.airportInfos[icao];
         GPSRunwayInfo runwayToGo = null;
@@ -351,7 +351,7 @@ public class SaveCustomRoute : MonoBehaviour
             if (delta < 0)
                 delta = -delta;
 
-            if (delta <= sudDelta)
+            if (delta <= smallestDelta)
             {
                 if (runwayToGo != null)
                 {
@@ -370,7 +370,7 @@ public class SaveCustomRoute : MonoBehaviour
                 else
                     runwayToGo = airportInfo.runways[i];
 
-                sudDelta = delta;
+                smallestDelta = delta;
             }
         }
 
