@@ -34,8 +34,7 @@ public class FlightMissionManager : MonoBehaviour
 	private void ParseMissionBlock (string missionString)
 	{
 		if (missionString.Trim ().Length > 0) {
-			FlightMission fm = new FlightMission(missionString, FlightMission.MissionTypes.Default);
-			missions.Add(fm);
+			missions.Add(new FlightMission(missionString, FlightMission.MissionTypes.Default));
 		}
 	}
 
