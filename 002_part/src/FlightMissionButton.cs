@@ -104,10 +104,9 @@ public class FlightMissionButton : MonoBehaviour {
 			expandedInfoObject.SetActive(true);
 
 			if (HUDWeatherChange.weatherChange != null) {
-				string flightHour = myMission.FLIGHT_HOUR;
 				// FLIGHT_HOUR must be "H:MM". For example, 13:42 is stored as hour 1, minute 42
 				// and ampm -1. Hour 12 stays 12 with ampm 1.
-				string[] flightHourSplit = flightHour.Split(':');
+				string[] flightHourSplit = myMission.FLIGHT_HOUR.Split(':');
 				int hour = Int32.Parse(flightHourSplit[0]);
 				int minute = Int32.Parse(flightHourSplit[1]);
 				int ampm = (hour > 12 ? -1 : 1);
