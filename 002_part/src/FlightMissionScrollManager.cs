@@ -160,8 +160,8 @@ public class FlightMissionScrollManager : MonoBehaviour {
                 // on a non-numeric flight number.
                 int nextUnlocked = PlayerPrefs.GetInt("MISSION_UNLOCKED_" + mission.BUNDLE + "_" + ((int.Parse(mission.FLIGHT_NUMBER) + 1)));
 
-                // Setting nextUnlocked too means the frontier test below never matches. Only the
-                // first button then takes the selection.
+                // Setting nextUnlocked too means the frontier test below never matches, so the
+                // selection goes to the first button or to the saved mission.
                 if (TGTools.Billing.IsPurchased("unlockmissions")) {
                     unlocked = 1;
                     nextUnlocked = 1;
