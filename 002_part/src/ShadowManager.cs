@@ -76,7 +76,7 @@ public class ShadowManager : MonoBehaviour {
 
     /// <summary>
     /// Frame-counted sequence: tick 1 hides extras and the helicopter rotors, tick 3 renders, tick
-    /// 6 restores everything, and from tick 7 on the shadow follows the ground.
+    /// 6 restores everything, and from tick 8 on the shadow follows the ground.
     /// </summary>
     void Update()
     {
