@@ -339,8 +339,8 @@ public class TGAircraft : MonoBehaviour
                 // Ticks until the next burst: level 1 gives a random 400..800.
                 float multiply = (5 - TGAircraftFacade.turbulence) * 100;
                 nextTurbulence = (int)Random.Range(multiply, multiply * 2);
-                float x = Mathf.Cos(0.0174532924f * angleTurbulence);
-                float z = Mathf.Sin(0.0174532924f * angleTurbulence);
+                float x = Mathf.Cos(Mathf.Deg2Rad * angleTurbulence);
+                float z = Mathf.Sin(Mathf.Deg2Rad * angleTurbulence);
 
                 // Always true here because the counter was just reset to 0, so the vertical push
                 // alternates between up and down on each burst.
@@ -370,8 +370,8 @@ public class TGAircraft : MonoBehaviour
         }
         
 
-        float x2 = Mathf.Cos(0.0174532924f * angle);
-        float z2 = Mathf.Sin(0.0174532924f * angle);
+        float x2 = Mathf.Cos(Mathf.Deg2Rad * angle);
+        float z2 = Mathf.Sin(Mathf.Deg2Rad * angle);
         // No wind push below 10 km/h, so a parked aircraft is not blown around.
         float forceIas = IAS < 10 ? 0 : force;
         
