@@ -482,8 +482,7 @@ public class TGAircraft : MonoBehaviour
         // Below 30 km/h a negative (reverse) throttle is held at 0.
         Throttle = IAS<30 ? (Throttle < 0?0 : Throttle) : Throttle;
 
-        float enginePower = (engineManager.engineOnMultiplier * (Throttle * m_MaxEnginePower));
-        EnginePower = enginePower;
+        EnginePower = (engineManager.engineOnMultiplier * (Throttle * m_MaxEnginePower));
     }
 
     private void CalculateDrag()
@@ -580,8 +579,7 @@ public class TGAircraft : MonoBehaviour
             m_AeroFactor *= m_AeroFactor; //squared (if 0 then 0/1/... e if 0.5 then 0.25/1/...)
             // Vector3.Lerp clamps its factor to 0..1, so high speeds snap fully to the forward
             // direction.
-            Vector3 newVelocity = Vector3.Lerp(myBody.velocity, aircraftTransform.forward * ForwardSpeed, m_AeroFactor * ForwardSpeed * auxAerodynamicEffect * Time.deltaTime);
-            myBody.velocity = newVelocity;
+            myBody.velocity = Vector3.Lerp(myBody.velocity, aircraftTransform.forward * ForwardSpeed, m_AeroFactor * ForwardSpeed * auxAerodynamicEffect * Time.deltaTime);
 
             // Also rotate the plane towards the direction of movement - this should be a very small effect, just enough to help align the plane after a stall, for example.
             if (magnitudeRigidbody > 0.001f && myBody.velocity != Vector3.zero)
@@ -602,12 +600,11 @@ public class TGAircraft : MonoBehaviour
         forces += EnginePower * aircraftTransform.forward;
 
         //https://www.grc.nasa.gov/www/k-12/VirtualAero/BottleRocket/airplane/lifteq.html - individual lift and drag equations for each surface type
-        float lift = lFactor;
         // Lift acts at right angles to both the velocity and the wing's right axis; it is
         // normalized so its size comes only from ForwardSpeed² × m_AeroFactor × lFactor: 50 m/s,
         // factor 1 gives 2500.
         Vector3 vectorCrossed = Vector3.Cross(myBody.velocity, aircraftTransform.right).normalized;
-        Vector3 totalLift = ForwardSpeed * ForwardSpeed * m_AeroFactor * lift * vectorCrossed;
+        Vector3 totalLift = ForwardSpeed * ForwardSpeed * m_AeroFactor * lFactor * vectorCrossed;
         forces += totalLift;
 
         myBody.AddForce(forces);
@@ -616,17 +613,15 @@ public class TGAircraft : MonoBehaviour
     private void CalculateTorque()
     {
         Vector3 torque = Vector3.zero;
-        float pitchEffect = m_PitchEffect;
-        float rollEffect = m_RollEffect;
 
         // Add torque for the pitch based on the pitch input
-        torque += PitchInput * pitchEffect * aircraftTransform.right;
+        torque += PitchInput * m_PitchEffect * aircraftTransform.right;
 
         // Add torque for the yaw based on the yaw input.
         torque += YawInput * m_YawEffect * aircraftTransform.up;
 
         // Add torque for the roll based on the roll input.
-        torque += -RollInput * rollEffect * aircraftTransform.forward;
+        torque += -RollInput * m_RollEffect * aircraftTransform.forward;
 
         // Add torque for banked turning.
         torque += m_BankedTurnAmount * m_BankedTurnEffect * aircraftTransform.up;
