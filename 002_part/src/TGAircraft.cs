@@ -370,12 +370,12 @@ public class TGAircraft : MonoBehaviour
         }
         
 
-        float x2 = Mathf.Cos(Mathf.Deg2Rad * angle);
-        float z2 = Mathf.Sin(Mathf.Deg2Rad * angle);
+        float windX = Mathf.Cos(Mathf.Deg2Rad * angle);
+        float windZ = Mathf.Sin(Mathf.Deg2Rad * angle);
         // No wind push below 10 km/h, so a parked aircraft is not blown around.
         float forceIas = IAS < 10 ? 0 : force;
         
-        Vector3 forceWind = new Vector3(x2 * forceIas, 0, z2 * forceIas) * massFactor;
+        Vector3 forceWind = new Vector3(windX * forceIas, 0, windZ * forceIas) * massFactor;
 
         myBody.AddForceAtPosition(forceWind, aircraftTransform.position);
 
@@ -472,13 +472,13 @@ public class TGAircraft : MonoBehaviour
 
     private void ControlThrottle()
     {
-        float throtle= TGAircraftFacade.getThrottle();
+        float targetThrottle= TGAircraftFacade.getThrottle();
 
         // Moves toward the target by m_ThrottleChangeSpeed per second; at 0.3 a full 0 to 1 change
         // takes about 3.3 s.
-        Throttle += Throttle < throtle ? m_ThrottleChangeSpeed * Time.deltaTime : -m_ThrottleChangeSpeed * Time.deltaTime;
+        Throttle += Throttle < targetThrottle ? m_ThrottleChangeSpeed * Time.deltaTime : -m_ThrottleChangeSpeed * Time.deltaTime;
         TGStaticsAndTools.clamp(Throttle, 0, 1);
-        Throttle = TGStaticsAndTools.snap(Throttle, throtle, m_ThrottleChangeSpeed);
+        Throttle = TGStaticsAndTools.snap(Throttle, targetThrottle, m_ThrottleChangeSpeed);
         // Below 30 km/h a negative (reverse) throttle is held at 0.
         Throttle = IAS<30 ? (Throttle < 0?0 : Throttle) : Throttle;
 
@@ -686,8 +686,8 @@ public class TGAircraft : MonoBehaviour
                         rcDestroyManager.destruirPeca(contact.thisCollider.name);
                         // The integer Random.Range excludes the upper bound, so this picks 0, 1 or
                         // 2.
-                        int ctd = Random.Range(0, 3);
-                        switch (ctd)
+                        int crashSound = Random.Range(0, 3);
+                        switch (crashSound)
                         {
                             case 0:
                                 // A crash sound that is already playing is not restarted.
