@@ -283,12 +283,12 @@ public class TGAircraftFacade : MonoBehaviour {
 
     public static void setAutoHeading(float value)
     {
-        TGAircraft.aircraft.autoPilot.updateAutoHeading((float)value);
+        TGAircraft.aircraft.autoPilot.updateAutoHeading(value);
     }
 
     public static void setAutoVerticalSpeed(float value)
     {
-        TGAircraft.aircraft.autoPilot.updateAutoVerticalSpeed((float)value);
+        TGAircraft.aircraft.autoPilot.updateAutoVerticalSpeed(value);
     }
 
     // ==========================================================
@@ -489,9 +489,7 @@ public class TGAircraftFacade : MonoBehaviour {
         int minutes = (int)((timeToNextAirport - (int)timeToNextAirport) * 60);
 
         // Times past 23 hours show "---"; minutes are padded to two digits.
-        string fuelStr = (hours > 23) ? "---" : hours + ":" + ((minutes < 10) ? "0" + minutes : "" + minutes);
-
-        return fuelStr;
+        return (hours > 23) ? "---" : hours + ":" + ((minutes < 10) ? "0" + minutes : "" + minutes);
 
     }
 
