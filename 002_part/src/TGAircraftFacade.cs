@@ -300,10 +300,10 @@ public class TGAircraftFacade : MonoBehaviour {
         isUsingAcelerometer = acelerometer;
         if (TGAircraft.aircraft != null)
         {
-            JoystickManche tmpJoy = TGAircraft.aircraft.GetComponent<JoystickManche>();
-            if (tmpJoy != null)
+            JoystickManche joystick = TGAircraft.aircraft.GetComponent<JoystickManche>();
+            if (joystick != null)
             {
-                tmpJoy.setJoystickOnScreen(isUsingAcelerometer);
+                joystick.setJoystickOnScreen(isUsingAcelerometer);
             }
         }
     }
