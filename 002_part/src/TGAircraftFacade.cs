@@ -537,22 +537,22 @@ public class TGAircraftFacade : MonoBehaviour {
         missionCompleted = false;
         isCockpitCamera = false;
         aircraftType = TGAircraft.aircraft.aircraftInfo.aircraftType;
-        // Type 0 and WW2 aircraft get no reverse power; all others allow down to -0.2.
-        MAX_POWER_REVERSE = ((int)aircraftType == 0 || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 0f : -0.2f;
+        // Cessna and WW2 aircraft get no reverse power; all others allow down to -0.2.
+        MAX_POWER_REVERSE = (aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 0f : -0.2f;
 
         autoPilotMinMaxAltitude = new int[2];
         autoPilotMinMaxSpeed = new int[2];
         autoPilotMinMaxVerticalSpeed = new int[2];
         autoPilotMinMaxAltitude[0] = 0;
-        // Autopilot ranges are smaller for type 0 and WW2 aircraft: altitude 1400, speed 350 and
+        // Autopilot ranges are smaller for Cessna and WW2 aircraft: altitude 1400, speed 350 and
         // vertical speed ±800, against 3000, 800 and ±2800.
-        autoPilotMinMaxAltitude[1] = ((int)aircraftType == 0 || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 1400 : 3000;
+        autoPilotMinMaxAltitude[1] = (aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 1400 : 3000;
 
         autoPilotMinMaxSpeed[0] = 0;
-        autoPilotMinMaxSpeed[1] = ((int)aircraftType == 0 || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 350 : 800;
+        autoPilotMinMaxSpeed[1] = (aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 350 : 800;
 
-        autoPilotMinMaxVerticalSpeed[0] = ((int)aircraftType == 0 || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? -800 : -2800;
-        autoPilotMinMaxVerticalSpeed[1] = ((int)aircraftType == 0 || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 800 : 2800;
+        autoPilotMinMaxVerticalSpeed[0] = (aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? -800 : -2800;
+        autoPilotMinMaxVerticalSpeed[1] = (aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || aircraftType == TGAircraftBuilder.AircraftPadrao.WW2) ? 800 : 2800;
 
         // Flap positions are copied as whole numbers, so any fraction in the flap manager's values
         // is dropped.
