@@ -481,7 +481,7 @@ public class TGAircraftFacade : MonoBehaviour {
         float dist = getDistanceToAirport();
 
         // Result is in hours, e.g. 300 km at IAS 400 gives speed 212 and about 1.42 h, shown as
-        // "1:25".
+        // "1:24".
         float timeToNextAirport = dist / speed;//dist = speed * timeToNextAirport
         timeToNextAirport = TGStaticsAndTools.clamp(timeToNextAirport, 0, 999);
 
