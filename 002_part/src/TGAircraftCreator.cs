@@ -159,11 +159,10 @@ public class TGAircraftCreator : MonoBehaviour
         RotatingWheels rotatingWheelsShadow;
         // Wheel rotation is stripped from the shadow copy, only from its direct children; the
         // aircraft's own wheels keep turning.
-        GameObject aircraftMain = aircraft;
-        int shadowChildCount = aircraftMain.transform.childCount;
+        int shadowChildCount = aircraft.transform.childCount;
         for (int i = 0; i < shadowChildCount; i++)
         {
-            GameObject child = aircraftMain.transform.GetChild(i).gameObject;
+            GameObject child = aircraft.transform.GetChild(i).gameObject;
             rotatingWheelsShadow = child.GetComponent<RotatingWheels>();
             if (rotatingWheelsShadow != null)
             {
