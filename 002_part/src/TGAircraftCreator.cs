@@ -139,14 +139,14 @@ public class TGAircraftCreator : MonoBehaviour
     public void createShadow(GameObject prefabAircraftShadow)
     {
         //Configura a prefab do aviao
-        GameObject aircraft = Instantiate(prefabAircraftShadow);
+        GameObject aircraftShadow = Instantiate(prefabAircraftShadow);
         //Faz o aviao ser filho da prefab
-        aircraft.transform.parent = this.gameObject.transform;
+        aircraftShadow.transform.parent = this.gameObject.transform;
         //Configura os parametros do tranform dela
-        aircraft.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-        aircraft.transform.localPosition = new Vector3(0f, 0f, 0f);
+        aircraftShadow.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        aircraftShadow.transform.localPosition = new Vector3(0f, 0f, 0f);
 
-        ShadowManager shadowManager = aircraft.GetComponentInChildren<ShadowManager>();
+        ShadowManager shadowManager = aircraftShadow.GetComponentInChildren<ShadowManager>();
         shadowManager.shadowTrasform = shadow.transform;
         // The raycast pivot is created at the scene root and only parented afterwards, with world
         // position kept, so its world position ends up equal to the shadow's.
@@ -159,10 +159,10 @@ public class TGAircraftCreator : MonoBehaviour
         RotatingWheels rotatingWheelsShadow;
         // Wheel rotation is stripped from the shadow copy, only from its direct children; the
         // aircraft's own wheels keep turning.
-        int shadowChildCount = aircraft.transform.childCount;
+        int shadowChildCount = aircraftShadow.transform.childCount;
         for (int i = 0; i < shadowChildCount; i++)
         {
-            GameObject child = aircraft.transform.GetChild(i).gameObject;
+            GameObject child = aircraftShadow.transform.GetChild(i).gameObject;
             rotatingWheelsShadow = child.GetComponent<RotatingWheels>();
             if (rotatingWheelsShadow != null)
             {
@@ -538,7 +538,7 @@ public class TGAircraftCreator : MonoBehaviour
 
 
         //Configurando coisinhas do Capacete
-        for (int j = cabine.transform.childCount, c = 0; c < j; c++)
+        for (int childCount = cabine.transform.childCount, c = 0; c < childCount; c++)
         {
             Transform child = cabine.transform.GetChild(c);
             Renderer cockpitOptional = child.GetComponent<Renderer>();
