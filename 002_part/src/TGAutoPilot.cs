@@ -14,7 +14,7 @@ public class TGAutoPilot : MonoBehaviour
     public float autoHeading = 0f;
     private float autoVerticalSpeed = 0f;
     public float autoAltitude = 0f;
-	float newSpeed = 0;
+	float speedNudge = 0;
     
 	// Use this for initialization
 	void Start () {
@@ -31,17 +31,17 @@ public class TGAutoPilot : MonoBehaviour
 		// Throttle is bang-bang, 0 or 1. The velocity nudge is ±0.01 per frame, with a 1-unit dead
 		// band around autoSpeed.
 		if(TGAircraft.aircraft.IAS > autoSpeed) {
-			newSpeed = -0.01f;
+			speedNudge = -0.01f;
 			TGAircraftFacade.changeThrottle(0f);
 		} else {
-			newSpeed = 0.01f;
+			speedNudge = 0.01f;
 			TGAircraftFacade.changeThrottle(1f);
 			
 		}
 		
-		newSpeed = (Mathf.Abs(TGAircraft.aircraft.IAS - autoSpeed) <= 1) ? 0f : newSpeed;
+		speedNudge = (Mathf.Abs(TGAircraft.aircraft.IAS - autoSpeed) <= 1) ? 0f : speedNudge;
 
-		TGAircraftFacade.aircraftRigidBody.velocity += TGAircraftFacade.aircraftTransform.forward * newSpeed;
+		TGAircraftFacade.aircraftRigidBody.velocity += TGAircraftFacade.aircraftTransform.forward * speedNudge;
 
 		//HEADING AQUI DAQUI EM BAIXO
 		float direction = 1f;
@@ -109,15 +109,15 @@ public class TGAutoPilot : MonoBehaviour
 		
 		// Climb rate is frame-rate independent. Example: vertical speed 1000 gives (2.5+5)=7.5
 		// units per second.
-		float directionDown = (2.5f+autoVerticalSpeed/200) * Time.deltaTime;;
+		float verticalStep = (2.5f+autoVerticalSpeed/200) * Time.deltaTime;;
 		
 		if(TGAircraftFacade.altimeterAltitude<autoAltitude)  {
 			//Sobe
-			valueOfHeight = directionDown;
+			valueOfHeight = verticalStep;
 		} else {
 			//Desce
 			difAltura = - difAltura;
-			valueOfHeight = - directionDown;
+			valueOfHeight = - verticalStep;
 		}
 
 		TGAircraftFacade.setTrim(0f);
