@@ -7,7 +7,7 @@ using UnityEngine;
 public class TGCrashTest : MonoBehaviour
 {
 	public Transform wall;
-	Rigidbody r;
+	Rigidbody aircraftBody;
 	TGAircraft aviao;
 	public bool acelerar;
 	// Use this for initialization
@@ -32,12 +32,12 @@ public class TGCrashTest : MonoBehaviour
 			aviao.transform.position = aviao.transform.position + Vector3.up * 10;
 			aviao.transform.LookAt(wall);
 			
-			r = aviao.GetComponent<Rigidbody>();
+			aircraftBody = aviao.GetComponent<Rigidbody>();
 			// Toggling isKinematic resets the body's motion state before the new velocity is set.
-			r.isKinematic = true;
-			r.isKinematic = false;
-			r.velocity = new Vector3(0,0,aviao.m_MaxEnginePower/3);
-			r.angularVelocity = Vector3.zero;
+			aircraftBody.isKinematic = true;
+			aircraftBody.isKinematic = false;
+			aircraftBody.velocity = new Vector3(0,0,aviao.m_MaxEnginePower/3);
+			aircraftBody.angularVelocity = Vector3.zero;
 			acelerar = true;
 			
 			TGAircraft.aircraft.ctd= 499;
@@ -45,7 +45,7 @@ public class TGCrashTest : MonoBehaviour
 		
 		// Velocity is forced every frame along world +Z, not along the aircraft's facing.
 		if(acelerar)
-			r.velocity = new Vector3(0,0,aviao.m_MaxEnginePower/3);
+			aircraftBody.velocity = new Vector3(0,0,aviao.m_MaxEnginePower/3);
 		
 	}
 	
