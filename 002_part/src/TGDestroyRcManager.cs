@@ -133,11 +133,11 @@ public class TGDestroyRcManager : MonoBehaviour
 
                     Rigidbody rb= pieces[i].gameObject.AddComponent<Rigidbody>();
 
-                    TGSolid sl = pieces[i].gameObject.GetComponent<TGSolid>();
+                    TGSolid solid = pieces[i].gameObject.GetComponent<TGSolid>();
 
                     // Each piece needs a TGSolid for its mass and starts at the aircraft's current
                     // velocity, so it carries on along the flight path.
-                    rb.mass = sl.mass;
+                    rb.mass = solid.mass;
                     rb.drag = 1.8f;
                     rb.angularDrag = 1.8f;
                     rb.velocity = TGAircraftFacade.aircraftRigidBody.velocity;
@@ -147,8 +147,8 @@ public class TGDestroyRcManager : MonoBehaviour
                     
                     if (teste != null)
                         teste.acelerar = false;
-                    GameObject p=TGStaticsAndTools.InstantiateAtZero(prefabParticleDust, pieces[i]);
-                    p.transform.parent = null;
+                    GameObject dust=TGStaticsAndTools.InstantiateAtZero(prefabParticleDust, pieces[i]);
+                    dust.transform.parent = null;
 
                     Vector3 velocity = rb.velocity;
 
@@ -186,23 +186,23 @@ public class TGDestroyRcManager : MonoBehaviour
 
        
 
-        SkinnedMeshRenderer skinned = TGAircraft.aircraft.aircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>();
-        SkinnedMeshRenderer skinned2 = TGAircraft.aircraft.aircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer airplaneSkin = TGAircraft.aircraft.aircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer opacitySkin = TGAircraft.aircraft.aircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>();
 
-        skinned.enabled = false;
-        skinned2.enabled = false;
+        airplaneSkin.enabled = false;
+        opacitySkin.enabled = false;
 
         TGAircraft.aircraft.destroyAircraft.gameObject.SetActive(false);
         TGAircraft.aircraft.enabled = false;
 
 
-        TGHeliceCockpit[] lst = TGAircraft.aircraft.GetComponentsInChildren<TGHeliceCockpit>();
+        TGHeliceCockpit[] heliceCockpits = TGAircraft.aircraft.GetComponentsInChildren<TGHeliceCockpit>();
 
-        if (lst != null && lst.Length>0) {
+        if (heliceCockpits != null && heliceCockpits.Length>0) {
 
-            for (int i = 0; i < lst.Length; i++)
+            for (int i = 0; i < heliceCockpits.Length; i++)
             {
-                lst[i].gameObject.SetActive(false);
+                heliceCockpits[i].gameObject.SetActive(false);
             }
 
         }
