@@ -230,13 +230,13 @@ public class TGGameManager : MonoBehaviour {
 			fromAirportThresholdInfos = worldInfo.airports [0];
 		}
 
-		GameObject hudInstantiated = Instantiate (Resources.Load<GameObject> ("Hud/HUD-FLYWINGS")) as GameObject;
+		GameObject hudInstantiated = Instantiate (Resources.Load<GameObject> ("Hud/HUD-FLYWINGS"));
 		waypointsParent = hudInstantiated.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
 
 		string aircraftPrefab = PlayerPrefs.GetString ("SELECTED_MISSION_AIRCRAFT_PREFAB");
 		GameObject aircraftBase = Resources.Load<GameObject> (aircraftPrefab);
-		GameObject aircraftInstantiated = (GameObject)Instantiate (aircraftBase);
-		GameObject missionCheck = Instantiate(Resources.Load<GameObject>("MissionCheck")) as GameObject;
+		GameObject aircraftInstantiated = Instantiate (aircraftBase);
+		GameObject missionCheck = Instantiate(Resources.Load<GameObject>("MissionCheck"));
 		missionCheck.transform.SetParent(aircraftInstantiated.transform);
 
 		TGAircraft aircrafInstantiatedScript = aircraftInstantiated.GetComponent<TGAircraft> ();
@@ -478,7 +478,7 @@ public class TGGameManager : MonoBehaviour {
 
 		// ao inves de add um component Image nele mesmo, criar um objeto vazio
 		// para ter o tamanho e a escala certas
-		GameObject gpsObjInstantiated = Instantiate(Resources.Load<GameObject>("CanvasGPS")) as GameObject;
+		GameObject gpsObjInstantiated = Instantiate(Resources.Load<GameObject>("CanvasGPS"));
 		gpsManager = gpsObjInstantiated.GetComponentInChildren<GPSMissionsManager> ();
 		// no game scene, os fixes desativados ainda sao exibidos e o rota é deletada
 		gpsManager.Initialize(false);
@@ -1157,7 +1157,7 @@ public class TGGameManager : MonoBehaviour {
 	private void SpawnAirports(SectorInfo info, int i, int j, Transform parentSector) {
 		for (int a = 0; a < info.airports.Length; a++) {
 			GameObject airport = terrainAssetBundle.LoadAsset<GameObject> (info.airports [a].airportName);
-			GameObject airportInstantiated = Instantiate (airport) as GameObject;
+			GameObject airportInstantiated = Instantiate (airport);
 
 			//checar se esse é o aeroporto destino
 			if (info.airports [a].airportName == TGAircraftFacade.missionEndingAirport) {
