@@ -113,15 +113,15 @@ public class TGGameManager : MonoBehaviour {
 	/// </summary>
 	public static string GetFormattedTime (float totaltime, bool remove0Hour = false) {
 		float hours = Mathf.Floor(totaltime);
-		float minutes = totaltime - hours;
-		float seconds = minutes * 60;
+		float hourFraction = totaltime - hours;
+		float minutes = hourFraction * 60;
 
-		if (hours == 0f && seconds < 1f) {
+		if (hours == 0f && minutes < 1f) {
 			return "00m" + ((int)(totaltime * 3600)).ToString ("D2") + "s";
 		} else if (remove0Hour && (int)hours == 0) {
-			return ((int)seconds).ToString ("D2") + "m";
+			return ((int)minutes).ToString ("D2") + "m";
 		} else {
-			return ((int)hours).ToString ("D2") + "h" + ((int)seconds).ToString ("D2") + "m";
+			return ((int)hours).ToString ("D2") + "h" + ((int)minutes).ToString ("D2") + "m";
 		}
 	}
 
@@ -1064,17 +1064,17 @@ public class TGGameManager : MonoBehaviour {
 				if (CheckSpawned (i, j)) {
 					continue;
 				}
-				string table = (i + "_" + j);
-				if (terrainAssetBundle.Contains (table)) {
+				string sectorName = (i + "_" + j);
+				if (terrainAssetBundle.Contains (sectorName)) {
 					spawnedCoordinates.Add (new int[]{ i, j });
-					GameObject sectorReference = new GameObject (table);
+					GameObject sectorReference = new GameObject (sectorName);
 					Transform sectorPosition = sectorReference.transform;
 					// Sector objects sit at the sector centre: sector (2, -1) is centred at world
 					// (12500, 0, -2500). The current offset is subtracted to place it in shifted
 					// space.
 					sectorPosition.position = new Vector3 (i * 5000 + 2500, 0, j * 5000 + 2500) - worldOffset;
 					sectorPosition.SetParent (worldTransform, true);
-					byte[] bytes = terrainAssetBundle.LoadAsset<TextAsset> (table).bytes;
+					byte[] bytes = terrainAssetBundle.LoadAsset<TextAsset> (sectorName).bytes;
 
 					MemoryStream memoryStream = new MemoryStream (bytes);
 					BinaryFormatter binaryFormatter = new BinaryFormatter ();
@@ -1311,12 +1311,12 @@ public class TGGameManager : MonoBehaviour {
 			    && worldTerrainTransform.Find (worldInfo.terrains [i].materialIndex.ToString ()) == null
 			   ) {
 
-				GameObject road = new GameObject (worldInfo.terrains [i].materialIndex.ToString ());
-				road.layer = LayerMask.NameToLayer ("Runway");
-				MeshFilter filter = road.AddComponent<MeshFilter> ();
+				GameObject tile = new GameObject (worldInfo.terrains [i].materialIndex.ToString ());
+				tile.layer = LayerMask.NameToLayer ("Runway");
+				MeshFilter filter = tile.AddComponent<MeshFilter> ();
 				filter.sharedMesh = terrainAssetBundle.LoadAsset<Mesh> (worldInfo.terrains [i].meshName);
-				MeshCollider collider = road.AddComponent<MeshCollider> ();
-				MeshRenderer roadRenderer = road.AddComponent<MeshRenderer> ();
+				MeshCollider collider = tile.AddComponent<MeshCollider> ();
+				MeshRenderer tileRenderer = tile.AddComponent<MeshRenderer> ();
 
 				// Material copies are made per tile because each tile sets its own mask textures
 				// and tiling.
@@ -1361,12 +1361,12 @@ public class TGGameManager : MonoBehaviour {
 				materials[1].SetTextureOffset("_Wetlands", worldInfo.terrains[i].WetlandsOffset);
 
 				materials[1].SetTexture("_WaterBump", terrainTextures[9]);
-				roadRenderer.materials = materials;
+				tileRenderer.materials = materials;
 
-				road.transform.position = worldInfo.terrains [i].Position - worldOffset;
-				road.transform.rotation = Quaternion.Euler (worldInfo.terrains [i].Rotation);
-				road.transform.localScale = worldInfo.terrains [i].LocalScale;
-				road.transform.SetParent (worldTerrainTransform, true);
+				tile.transform.position = worldInfo.terrains [i].Position - worldOffset;
+				tile.transform.rotation = Quaternion.Euler (worldInfo.terrains [i].Rotation);
+				tile.transform.localScale = worldInfo.terrains [i].LocalScale;
+				tile.transform.SetParent (worldTerrainTransform, true);
 			}
 		}
 	}
@@ -1376,7 +1376,7 @@ public class TGGameManager : MonoBehaviour {
 	/// in this range would throw.
 	/// </summary>
 	private void InitializeBuildingsPool () {
-		int[] bs = new int[]{
+		int[] buildingTypes = new int[]{
 			0,
 			1,
 			2,
@@ -1438,8 +1438,8 @@ public class TGGameManager : MonoBehaviour {
 			58,
 
 		};
-		for (int i = 0; i < bs.Length; i++) {
-			buildingsOnPool.Add (bs [i], new List<GameObject> ());
+		for (int i = 0; i < buildingTypes.Length; i++) {
+			buildingsOnPool.Add (buildingTypes [i], new List<GameObject> ());
 		}
 	}
 
@@ -1454,12 +1454,12 @@ public class TGGameManager : MonoBehaviour {
 			float distance = Vector3.Distance (airportData.runways [i].Threshold1Position, airportData.runways [i].Threshold1StartPosition);
 			GameObject lights = Instantiate<GameObject> (lightsPrefab);
 			lights.transform.SetParent (parent, false);
-			GameObject Lights = lights.GetComponent<RunwayLights> ().init (Quaternion.Euler (0, airportData.runways [i].Threshold1Rotation, 0), 
+			GameObject runwayLights = lights.GetComponent<RunwayLights> ().init (Quaternion.Euler (0, airportData.runways [i].Threshold1Rotation, 0), 
 				airportData.runways [i].Threshold1StartPosition - worldOffset, 
 				airportData.runways [i].Threshold2StartPosition - worldOffset, distance,airportData.runways[i]);
 			TGUtils.CreateTestCube (airportData.runways [i].threshold1, airportData.runways [i].Threshold1StartPosition);
 			TGUtils.CreateTestCube (airportData.runways [i].threshold2, airportData.runways [i].Threshold2StartPosition);
-			Lights.transform.SetParent (parent, true);
+			runwayLights.transform.SetParent (parent, true);
 		}
 	}
 
@@ -1472,34 +1472,34 @@ public class TGGameManager : MonoBehaviour {
 			if (buildingKeys.Count == 0) {
 				return;
 			}
-			string building = buildingKeys [UnityEngine.Random.Range (0, buildingKeys.Count)];
-			int index = UnityEngine.Random.Range (0, buildingsToSpawn [building].buildingsToSpawn.Count);
-			BuildingInfo buildingSplitted = buildingsToSpawn [building].buildingsToSpawn [index];
-			Transform buildParent = buildingsToSpawn [building].parent;
-			buildingsToSpawn [building].buildingsToSpawn.RemoveAt (index);
+			string sectorKey = buildingKeys [UnityEngine.Random.Range (0, buildingKeys.Count)];
+			int index = UnityEngine.Random.Range (0, buildingsToSpawn [sectorKey].buildingsToSpawn.Count);
+			BuildingInfo pickedBuilding = buildingsToSpawn [sectorKey].buildingsToSpawn [index];
+			Transform buildParent = buildingsToSpawn [sectorKey].parent;
+			buildingsToSpawn [sectorKey].buildingsToSpawn.RemoveAt (index);
 			// The key is removed once its list is empty. This keeps every remaining key usable for
 			// the next random pick.
-			if (buildingsToSpawn [building].buildingsToSpawn.Count == 0) {
-				buildingsToSpawn.Remove (building);
-				buildingKeys.Remove (building);
+			if (buildingsToSpawn [sectorKey].buildingsToSpawn.Count == 0) {
+				buildingsToSpawn.Remove (sectorKey);
+				buildingKeys.Remove (sectorKey);
 			}
 			// A pooled object of the same type is reused if there is one. It only needs a new
 			// transform and parent.
-			if (buildingsOnPool [buildingSplitted.buildingType].Count > 0) {
-				GameObject buildingToSpawn = buildingsOnPool [buildingSplitted.buildingType] [0];
-				buildingsOnPool [buildingSplitted.buildingType].RemoveAt (0);
-				buildingToSpawn.transform.position = buildingSplitted.Position - worldOffset;
-				buildingToSpawn.transform.rotation = Quaternion.Euler (buildingSplitted.Rotation);
-				buildingToSpawn.transform.localScale = buildingSplitted.LocalScale;
+			if (buildingsOnPool [pickedBuilding.buildingType].Count > 0) {
+				GameObject buildingToSpawn = buildingsOnPool [pickedBuilding.buildingType] [0];
+				buildingsOnPool [pickedBuilding.buildingType].RemoveAt (0);
+				buildingToSpawn.transform.position = pickedBuilding.Position - worldOffset;
+				buildingToSpawn.transform.rotation = Quaternion.Euler (pickedBuilding.Rotation);
+				buildingToSpawn.transform.localScale = pickedBuilding.LocalScale;
 				buildingToSpawn.transform.SetParent(buildParent, true);
 				buildingToSpawn.SetActive (true);
 			} else {
 
 				// The object name is the buildingType number. SpawnWorld parses it back to return
 				// the object to the right pool list.
-				GameObject buildingMesh = new GameObject (buildingSplitted.buildingType.ToString());
+				GameObject buildingMesh = new GameObject (pickedBuilding.buildingType.ToString());
 				MeshFilter filter = buildingMesh.AddComponent<MeshFilter>();
-				string actualName = BuildingInfo.BuildingNameByIndex[buildingSplitted.buildingType];
+				string actualName = BuildingInfo.BuildingNameByIndex[pickedBuilding.buildingType];
 				filter.sharedMesh = Resources.Load<Mesh> ("terrain/buildings/meshes/" + actualName);
 				MeshRenderer renderer = buildingMesh.AddComponent<MeshRenderer>();
 
@@ -1512,9 +1512,9 @@ public class TGGameManager : MonoBehaviour {
 					renderer.sharedMaterial.SetTexture ("_NightTex", otherTextures[WorldTexture.buildings_city_night]);
 					renderer.sharedMaterial.SetTexture ("_ReflectMap", otherTextures[WorldTexture.buildings_city_reflection]);
 				}
-				buildingMesh.transform.position = buildingSplitted.Position - worldOffset;
-				buildingMesh.transform.rotation = Quaternion.Euler (buildingSplitted.Rotation);
-				buildingMesh.transform.localScale = buildingSplitted.LocalScale;
+				buildingMesh.transform.position = pickedBuilding.Position - worldOffset;
+				buildingMesh.transform.rotation = Quaternion.Euler (pickedBuilding.Rotation);
+				buildingMesh.transform.localScale = pickedBuilding.LocalScale;
 				buildingMesh.layer = LayerMask.NameToLayer("Runway");
 				buildingMesh.transform.SetParent(buildParent, true);
 				// Building a new mesh counts as three of the per-frame budget, while a pooled
