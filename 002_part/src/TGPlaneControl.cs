@@ -86,7 +86,7 @@ public class TGPlaneControl : MonoBehaviour
         // 1.94 turns m/s into knots; 100 m/s gives 194.
         IAS = (int)(Speed * 1.94f);
 
-        dragCoeff = CurveDrag.Evaluate((int)IAS) * dragOnMachSpeed;
+        dragCoeff = CurveDrag.Evaluate(IAS) * dragOnMachSpeed;
 
         VerticalSpeed = myBody.velocity.y;
 
