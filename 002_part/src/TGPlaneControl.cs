@@ -84,7 +84,7 @@ public class TGPlaneControl : MonoBehaviour
 
         Speed = FusAeroZ;
         // 1.94 turns m/s into knots; 100 m/s gives 194.
-        IAS = (int)(Speed * 1.94f);
+        IAS = (int)(Speed * ConversionsHelicopter.MeterPerSecondToKnots);
 
         dragCoeff = CurveDrag.Evaluate(IAS) * dragOnMachSpeed;
 
