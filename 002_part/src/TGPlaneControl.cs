@@ -254,17 +254,17 @@ public class TGPlaneControl : MonoBehaviour
 
             // Moves one hundredth of the angle per step; 10 degrees gives a 0.1 step, so the
             // pull-back slows as it nears level.
-            float f = Mathf.Abs(x) / 100;
-            float g = Mathf.Abs(z) / 100;
+            float pitchStep = Mathf.Abs(x) / 100;
+            float rollStep = Mathf.Abs(z) / 100;
 
             auxLanding = transform.localEulerAngles; 
             // Pitch correction is turned off right away, so only roll gets corrected.
             ajustXLanding = false;
             if (ajustXLanding)
             {
-                float arg_xx = auxLanding.x > 180 ? auxLanding.x - 360 : auxLanding.x;
-                auxLanding.x += arg_xx > 0 ? -f : f;
-                if(f < 0.1f)
+                float signedPitch = auxLanding.x > 180 ? auxLanding.x - 360 : auxLanding.x;
+                auxLanding.x += signedPitch > 0 ? -pitchStep : pitchStep;
+                if(pitchStep < 0.1f)
                 {
                     ajustXLanding = false;
                 }
@@ -272,9 +272,9 @@ public class TGPlaneControl : MonoBehaviour
 
             if (ajustZLanding)
             {
-                float arg_zz = auxLanding.z > 180 ? auxLanding.z - 360 : auxLanding.z;
-                auxLanding.z += arg_zz > 0 ? -g : g;
-                if (g < 0.1f)
+                float signedRoll = auxLanding.z > 180 ? auxLanding.z - 360 : auxLanding.z;
+                auxLanding.z += signedRoll > 0 ? -rollStep : rollStep;
+                if (rollStep < 0.1f)
                 {
                     ajustZLanding = false;
                 }
