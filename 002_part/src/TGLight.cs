@@ -52,14 +52,14 @@ public class TGLight : MonoBehaviour
         {
             transform.localScale = Vector3.zero;
             // A random phase keeps the lights from blinking together.
-            float takeValue = Random.Range(0.01f, 1.35f);
-            InvokeRepeating("blink", takeValue, 1.35f);
+            float firstBlinkDelay = Random.Range(0.01f, 1.35f);
+            InvokeRepeating("blink", firstBlinkDelay, 1.35f);
             
             // é um vermelho, entao repete +2 vezes
             if(isBlink == LIGHT_BLINK)
             {
                 // A second call 0.15 s later makes the blink a double flash.
-                InvokeRepeating("blink", takeValue + 0.15f, 1.35f);
+                InvokeRepeating("blink", firstBlinkDelay + 0.15f, 1.35f);
             }            
         }
 
