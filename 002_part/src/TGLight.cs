@@ -97,7 +97,8 @@ public class TGLight : MonoBehaviour
         {            
             float ctd = TGAircraftFacade.altimeterAltitude;
 
-            // Clamped to 1..3, so the projection is at full size at 1 or lower.
+            // Clamped to 1..3, so the projection is at its largest, two thirds of scale, at 1 or
+            // lower.
             ctd = TGStaticsAndTools.clamp(ctd, 1, maxAltitudeForProjections);
 
             float percent = 1f - (ctd / maxAltitudeForProjections);
