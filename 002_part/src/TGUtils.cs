@@ -54,9 +54,9 @@ public class TGUtils
         string cityName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Split('_')[0];
 
         StreamReader reader = new StreamReader(UnityEngine.Application.dataPath + "/world/" + cityName + "/rawassets/" + cityName + "_position.bytes");
-        // When isCartesian is true, values go to the Degrees fields. It starts true, so values
+        // When isDegrees is true, values go to the Degrees fields. It starts true, so values
         // that come before any section line count as degrees.
-        bool isCartesian = true;
+        bool isDegrees = true;
         while (reader.Peek() != -1)
         {
             // Lower-casing makes both the keys and the section words case-insensitive.
@@ -64,16 +64,16 @@ public class TGUtils
             // A line containing degrees or meters switches the section for the lines after it. The
             // same line is still checked for a key below.
             if (line.Contains("degrees"))
-                isCartesian = true;
+                isDegrees = true;
             else if (line.Contains("meters"))
-                isCartesian = false;
+                isDegrees = false;
 
             if (line.StartsWith("top"))
             {
                 // The key word is removed and the rest is parsed, so "top 12.5" gives 12.5. A
                 // non-numeric remainder throws FormatException.
                 double value = Double.Parse(line.Replace("top", string.Empty).Trim(), CultureInfo.InvariantCulture);
-                if (isCartesian)
+                if (isDegrees)
                     topDegrees = value;
                 else
                     topMeters = value;
@@ -81,7 +81,7 @@ public class TGUtils
             else if (line.StartsWith("left"))
             {
                 double value = Double.Parse(line.Replace("left", string.Empty).Trim(), CultureInfo.InvariantCulture);
-                if (isCartesian)
+                if (isDegrees)
                     leftDegrees = value;
                 else
                     leftMeters = value;
@@ -89,7 +89,7 @@ public class TGUtils
             else if (line.StartsWith("bottom"))
             {
                 double value = Double.Parse(line.Replace("bottom", string.Empty).Trim(), CultureInfo.InvariantCulture);
-                if (isCartesian)
+                if (isDegrees)
                     bottomDegrees = value;
                 else
                     bottomMeters = value;
@@ -97,7 +97,7 @@ public class TGUtils
             else if (line.StartsWith("right"))
             {
                 double value = Double.Parse(line.Replace("right", string.Empty).Trim(), CultureInfo.InvariantCulture);
-                if (isCartesian)
+                if (isDegrees)
                     rightDegrees = value;
                 else
                     rightMeters = value;
