@@ -21,10 +21,10 @@ public static class TGStaticsAndTools
 
     public static GameObject InstantiateAtZero(GameObject prefab, Transform parent)
     {
-        GameObject obj = Object.Instantiate(prefab, parent);
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localRotation = Quaternion.identity;
-        return obj;
+        GameObject instance = Object.Instantiate(prefab, parent);
+        instance.transform.localPosition = Vector3.zero;
+        instance.transform.localRotation = Quaternion.identity;
+        return instance;
     }
 
     /// <summary>
