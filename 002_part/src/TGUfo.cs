@@ -76,10 +76,10 @@ public class TGUfo : MonoBehaviour
 
             if (executarLight)
             {
-                Vector3 light = lightFarol.localScale;
+                Vector3 beamScale = lightFarol.localScale;
                 // Each frame takes 0.01 off every axis, so a beam of scale 1 needs about 90 frames
                 // to reach the 0.1 cutoff.
-                if (light.x <= 0.1f)
+                if (beamScale.x <= 0.1f)
                 {
                     lightFarol.localScale = Vector3.zero;
                     vacaTransform.localScale = Vector3.zero;
@@ -89,10 +89,10 @@ public class TGUfo : MonoBehaviour
                 }
                 else
                 {
-                    light.x -= 0.01f;
-                    light.y -= 0.01f;
-                    light.z -= 0.01f;
-                    lightFarol.localScale = light;
+                    beamScale.x -= 0.01f;
+                    beamScale.y -= 0.01f;
+                    beamScale.z -= 0.01f;
+                    lightFarol.localScale = beamScale;
                 }
             }
         }
