@@ -49,8 +49,8 @@ public class WayPointsController : MonoBehaviour
             }
         }
 
-        // The 1-unit arrival radius should stay larger than one step of Speed * deltaTime.
-        // Otherwise MoveTowards still lands exactly on the point and the check passes anyway.
+        // MoveTowards never overshoots, so even a step of Speed * deltaTime longer than the
+        // 1-unit arrival radius lands on the point and passes this check.
         if (Vector3.Distance(MyTransform.position, Waypoints[CurrentWaypoint].position) < 1)
         {
             CurrentWaypoint++;
