@@ -173,7 +173,7 @@ public class TGDestroyRcManager : MonoBehaviour
     public void iniciarDestruicao() { 
 
 
-        TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex(2, false);
+        TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex((int)TGAircraftFacade.Cameras.orbit, false);
 
         for (int i = 0; i < pieces.Length; i++)
         {
